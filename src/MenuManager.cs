@@ -1,0 +1,102 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Tracks instantiated menus. menuCount mirrors activeMenus.Count and bounds the lookup loop.
+/// </summary>
+public class MenuManager : MonoBehaviour
+{
+	
+	//============================ ORIGINAL ========================
+	public static MenuManager instance;
+	
+	private Transform menuCamera;
+	
+	private List<UIView> activeMenus;
+	private int menuCount;
+
+	private void Awake()
+	{
+		instance = this;
+		// Menus are parented under the object tagged MenuCamera. If no such object is found, the
+		// parent is null, which places menus at the scene root.
+		GameObject menuCameraObject = GameObject.FindWithTag("MenuCamera");
+		if (menuCameraObject == null)
+			Debug.Log("[MenuManager] Awake: MenuCamera tag not found");
+		else
+			menuCamera = menuCameraObject.transform;
+		activeMenus = new List<UIView>();
+	}
+	
+	public void DestroyMenuWithAnimation(kMenuID menuID, kMenuAnimation menuAnimation)
+	{
+		
+		GameObject reference = null;
+		int count = 0;
+		
+		// Only the first active menu with this id is matched.
+		for (int i = 0; i < menuCount; i++) 
+			{
+				if (activeMenus[i].menu == menuID) 
+				{
+					reference = activeMenus[i].menuObject;
+					count = i;
+					break;
+				}
+			}
+		
+		switch(menuAnimation)
+		{
+		case kMenuAnimation.MenuAnimationNone :
+			Destroy(reference);
+			break;
+		case kMenuAnimation.MenuAnimationFade :
+			break;
+		default:
+			Debug.Log("[MenuManager] DestroyMenuWithAnimation: " + menuAnimation.ToString() + " wrong animation");
+			break;
+		}
+		
+		// The list entry is removed whatever animation was requested.
+		activeMenus.RemoveAt(count);
+		menuCount--;
+	}
+	
+	
+	
+	
+	
+	public void InitMenuWithAnimation(GameObject menu, kMenuAnimation menuAnimation)
+	{
+		GameObject newMenu = null;
+		
+		if(!menu)
+		{
+			Debug.Log("InitMenuWithAnimation in MenuManager has null as menu to instantiate!");
+			return;
+		}
+		
+		switch(menuAnimation)
+		{
+		case kMenuAnimation.MenuAnimationNone :
+			newMenu = Instantiate(menu, Vector3.zero, Quaternion.identity) as GameObject;
+			break;
+		case kMenuAnimation.MenuAnimationFade :
+			break;
+		default:
+			Debug.Log("[MenuManager] InitMenuWithAnimation: " + menuAnimation.ToString() + " wrong animation");
+			break;
+		}
+		
+		// Parents the menu and then resets its local transform, so it sits at the camera's origin.
+		newMenu.transform.parent = menuCamera;
+		
+		newMenu.transform.ResetLocalTransform ();
+		
+		// The menu prefab needs a UIView component; its menu id is what DestroyMenuWithAnimation
+		// looks up.
+		activeMenus.Add (newMenu.GetComponent<UIView>());
+		menuCount = activeMenus.Count;
+	}
+	
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class RateUsController : MonoBehaviour 
+{
+	public string yes = "Rate now";
+	public string later = "Ask me later";
+	public string no = "No, thanks";
+	public string url = string.Empty;
+	public string title = "Rate Us";
+	public string message = "Please take a moment and Rate our app.";
+	
+	public RateUsController()
+	{
+	}
+
+    public void	DisplayRateUs()
+    {
+	}
+		
+	public void onPopUpCallBack(string buttonIndex)
+	{
+		int callBackReceived 	= System.Convert.ToInt16(buttonIndex);
+		
+		switch(callBackReceived)
+		{
+			//Case of Yes
+			case 0:
+				ExternalsEngine.instance.OnRateUsDecisionReceived(true);
+				break;
+			//Case of Later
+			case 1:
+				ExternalsEngine.instance.OnRateUsDecisionLater();
+				break;
+			//Case of No
+			case 2:
+				ExternalsEngine.instance.OnRateUsDecisionReceived(false);
+				break;
+		}
+	}
+}

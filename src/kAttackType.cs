@@ -1,0 +1,9 @@
+public enum kAttackType {
+  /// <summary>
+  /// None is zero, so an unset attack type reads as no attack.
+  /// </summary>
+  AttackTypeNone,
+  AttackTypeMelee,
+  AttackTypeRange,
+  AttackTypeMagic,
+}

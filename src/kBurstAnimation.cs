@@ -1,0 +1,7 @@
+public enum kBurstAnimation {
+  /// <summary>
+  /// Random is zero, so an unset burst animation reads as Random.
+  /// </summary>
+  BurstAnimationRandom,
+  BurstAnimationDrop,
+}

@@ -1,0 +1,10 @@
+public enum kGameStateOperation {
+  /// <summary>
+  /// LoadScene is zero, so an unset operation reads as LoadScene.
+  /// </summary>
+  LoadScene,
+  ShowMenu,
+  PauseGame,
+  ResumeGame,
+  UpdateSettings,
+}

@@ -1,0 +1,6 @@
+public enum kMenuEngineOperation {
+  /// <summary>
+  /// HideMenu is the only menu engine operation and also the zero default.
+  /// </summary>
+  HideMenu
+}

@@ -1,0 +1,6 @@
+public enum kPowerID {
+  /// <summary>
+  /// This is the only power identifier, so it is also the default value.
+  /// </summary>
+  PowerLightFeets,
+}

@@ -1,0 +1,13 @@
+/**
+ * Settings keys
+ */
+public enum kSettings {
+  /// <summary>
+  /// Username is zero, and reordering keys changes their integer values.
+  /// </summary>
+  SettingsUsername,
+  SettingsVolume,
+  SettingsLOD,
+  SettingsDifficulty,
+  SettingsCurrentCharacter,
+}
