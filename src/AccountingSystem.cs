@@ -38,7 +38,7 @@ public class AccountingSystem : MonoBehaviour {
 		
 		public void LoadData() {
 			
-			GameState.instance.LoadData<float>(datamnagementSavePrefix + currentAccountingServiceID, out accountedValue, 0.0f);
+			GameState.instance.LoadData(datamnagementSavePrefix + currentAccountingServiceID, out accountedValue, 0.0f);
 			
 		}
 		
@@ -204,7 +204,7 @@ public class AccountingSystem : MonoBehaviour {
 			
 			// Exactly checkpoints.Length entries are requested, in the same order SaveCheckpoints
 			// writes them.
-			GameState.instance.LoadData<int>(notificationSavePrefix + currentAccountingServiceID, out conversionArray, 0, checkpoints.Length);
+			GameState.instance.LoadData(notificationSavePrefix + currentAccountingServiceID, out conversionArray, 0, checkpoints.Length);
 			
 			for(int i = 0; i < checkpoints.Length; i++) {
 				

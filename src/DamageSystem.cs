@@ -97,8 +97,8 @@ public class DamageSystem : MonoBehaviour {
 		
 		//Armor formulae: Based in Max Armor
 		float MAX_BLOCK_PERCENT = 0.9f; //Max 90% reduction
-		// Uses the player's armour, not the armor parameter.
-		float damageFactor = (damage - damage * Mathf.Min(MAX_BLOCK_PERCENT * player.GetStat(kStat.StatArmor) / 500f, MAX_BLOCK_PERCENT)) * critical;
+		// Uses the target's armour, passed in as armor.
+		float damageFactor = (damage - damage * Mathf.Min(MAX_BLOCK_PERCENT * armor / 500f, MAX_BLOCK_PERCENT)) * critical;
 		
 		return damageFactor;
 	}

@@ -27,9 +27,9 @@ public class ExternalsEngine : MonoBehaviour
 
 	
 	
-	string rj4 = "YOUR_RIJNDAEL_IV_BASE64";
-	string rjKey = "YOUR_RIJNDAEL_KEY_BASE64";
-	string rjB = "YOUR_ENCRYPTED_STORE_KEY_BASE64";
+	string rj4 = "";
+	string rjKey = "";
+	string rjB = "";
 	
 	
 	

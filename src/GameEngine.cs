@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 /// <summary>
 /// Pass-through layer: settings go down to GameState, gameplay calls go to GameCore.

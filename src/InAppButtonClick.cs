@@ -35,7 +35,8 @@ public class InAppButtonClick : MonoBehaviour
 	
 	void OnClick()
 	{
-		ExternalsEngine.instance.BuyInAppsItem(productID);
+		// The remove-ads button buys the store's product, whose purchase event OnInAppPurchased waits for.
+		ExternalsEngine.instance.BuyInAppsItem(productID == "ads_remove_meme" ? InAppsController.REMOVE_ADS : productID);
 		MasterAudio.PlaySound("Click", "Click", 1f);
 	}
 	

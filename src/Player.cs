@@ -140,13 +140,6 @@ public class Player : ActiveObject, IPlayer
             stats[i] = this.baseStats[i] + EquipmentController.instance.totalEquippedStats[i];
             print("stat[" + System.Enum.GetName(typeof (kStat), i) + "]: " + stats[i]);
         }
-
-        // These assignments run after the summed values, so they replace them.
-        SetStat(kStat.StatMininumDamage, 0);
-        SetStat(kStat.StatMaximumDamage, 0);
-        SetStat(kStat.StatArmor, 0);
-        SetStat(kStat.StatDodgeChance, 0.1f);
-        SetStat(kStat.StatHealthPoints, 20);
     }
                                     // Interface: IPlayer (end)
 }

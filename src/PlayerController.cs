@@ -89,6 +89,7 @@ public class PlayerController : MonoBehaviour {
 	
 	void Start() {
 		player.isAlive = true;
+		player.attackType = weapon.attackType;
 		
 		CameraFollow.instance.StartFollow(player.transform);
 		

@@ -23,7 +23,7 @@ public static class TransformExtensions  {
     /// Runs on Time.realtimeSinceStartup, which is unscaled, so it keeps moving when Time.timeScale
     /// is 0. Snaps to the target at the end, so the final position never depends on frame timing.
     /// </summary>
-    public static IEnumerator LocalMoveToThroughTime(this Transform t, Vector3 to, float duration, Func<float, float> ease, Action onComplete)
+    public static IEnumerator LocalMoveToThroughTime(this Transform t, Vector3 to, float duration, Func<float, float> ease, Action onComplete = null)
     {
         float startTime = Time.realtimeSinceStartup;
         float endTime = startTime + duration;
@@ -287,7 +287,7 @@ public static class TransformExtensions  {
     }
 
     //GLOBAL ROUTINE MOVE:
-    public static IEnumerator MoveToThroughTime(this Transform t, Vector3 to, float duration, Func<float, float> ease, Action onComplete)
+    public static IEnumerator MoveToThroughTime(this Transform t, Vector3 to, float duration, Func<float, float> ease, Action onComplete = null)
     {
         float startTime = Time.time;
         float endTime = startTime + duration;
@@ -924,7 +924,7 @@ public static class TransformExtensions  {
             onComplete();
     }
 
-    public static IEnumerator ScaleByTypePingPong(this Transform t, Vector3 to, int times, float timeDuration, Func<float, float> ease, Action onComplete)
+    public static IEnumerator ScaleByTypePingPong(this Transform t, Vector3 to, int times, float timeDuration, Func<float, float> ease, Action onComplete = null)
     {
         timeDuration /= 2;
 

@@ -1,6 +1,7 @@
 public enum kMenuEngineOperation {
   /// <summary>
-  /// HideMenu is the only menu engine operation and also the zero default.
+  /// HideMenu, also named DestroyMenuWithAnimation, is the only menu engine operation and also the zero default.
   /// </summary>
-  HideMenu
+  HideMenu,
+  DestroyMenuWithAnimation = HideMenu
 }

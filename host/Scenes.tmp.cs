@@ -1,0 +1,8 @@
+namespace GameHost
+{
+	static class FrameworkScenes
+	{
+		public static void BuildSceneMain() { }
+		public static void BuildSceneLevel1() { }
+	}
+}

@@ -1,0 +1,2 @@
+public interface IArmor: IItem {
+}
