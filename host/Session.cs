@@ -208,10 +208,11 @@ namespace GameHost
 				foreach (Type t in a.GetTypes())
 					if (!t.IsGenericTypeDefinition && t.Namespace != "UnityEngine")
 						foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-							if (!f.IsLiteral && !f.IsInitOnly)
+							if (!f.IsLiteral)
 								yield return f;
 		}
 
+		/// <summary>Fields get their first values back; fixed collections are emptied.</summary>
 		internal static void Restore()
 		{
 			if (initial == null)
@@ -224,7 +225,10 @@ namespace GameHost
 				}
 			}
 			foreach (var s in initial)
-				s.field.SetValue(null, s.value);
+				if (!s.field.IsInitOnly)
+					s.field.SetValue(null, s.value);
+				else if (s.value is System.Collections.IDictionary || s.value is System.Collections.IList && !(s.value is Array))
+					s.value.GetType().GetMethod("Clear").Invoke(s.value, null);
 		}
 	}
 }

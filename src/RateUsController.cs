@@ -15,6 +15,8 @@ public class RateUsController : MonoBehaviour
 
     public void	DisplayRateUs()
     {
+		// The native popup answers through onPopUpCallBack on this object with the button's index.
+		NativePopup.Show(title, message, new string[] { yes, later, no }, gameObject.name, "onPopUpCallBack");
 	}
 		
 	public void onPopUpCallBack(string buttonIndex)

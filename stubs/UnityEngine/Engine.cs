@@ -19,7 +19,7 @@ namespace UnityEngine
 
 		internal static IEnumerable<GameObject> LiveObjects()
 		{
-			return objects.Where(o => !o.destroyed && !o.transform.root.gameObject.isTemplate).ToArray();
+			return objects.ToArray();
 		}
 
 		internal static void Register(GameObject go)

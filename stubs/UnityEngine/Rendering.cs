@@ -51,10 +51,8 @@ namespace UnityEngine
 		{
 			Camera[] all = Camera.allCameras;
 			List<Camera> cameras = new List<Camera>(all);
-			List<Renderer> renderers = Simulation.Live<Renderer>();
-			foreach (Renderer r in seen)
-				if (!renderers.Contains(r))
-					renderers.Add(r);
+			HashSet<Renderer> renderers = new HashSet<Renderer>(Simulation.Live<Renderer>());
+			renderers.UnionWith(seen);
 			foreach (Renderer r in renderers)
 				if (!r.destroyed)
 					r.SetVisible(r.SeenBy(cameras));

@@ -50,8 +50,8 @@ namespace UnityEngine
 		internal static List<T> Live<T>() where T : Component
 		{
 			List<T> list = new List<T>();
-			foreach (GameObject go in Engine.LiveObjects())
-				if (go.activeInHierarchy)
+			foreach (GameObject go in Engine.objects)
+				if (!go.destroyed && go.activeInHierarchy)
 					foreach (Component c in go.components)
 						if (c is T t && !c.destroyed)
 							list.Add(t);
