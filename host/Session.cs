@@ -125,7 +125,12 @@ namespace GameHost
 			}
 			else if (command == "up")
 			{
-				InputHost.FingerUp(int.Parse(w[1]), Input.mousePosition);
+				int finger = int.Parse(w[1]);
+				Vector2 at = Input.mousePosition;
+				for (int i = 0; i < Input.touchCount; i++)
+					if (Input.GetTouch(i).fingerId == finger)
+						at = Input.GetTouch(i).position;
+				InputHost.FingerUp(finger, at);
 				EngineHost.Frame();
 			}
 			else if (command == "key")
@@ -162,6 +167,13 @@ namespace GameHost
 			if (go == null)
 			{
 				EngineHost.Output("? no active object named " + name);
+				return;
+			}
+			// NGUI only reaches objects whose collider is on.
+			Collider hit = go.GetComponent<Collider>();
+			if (hit != null && !hit.enabled)
+			{
+				EngineHost.Output("? " + name + " cannot be touched now");
 				return;
 			}
 			if (command == "click")

@@ -64,6 +64,8 @@ public class GameSpecificData : MonoBehaviour {
 		if (unusedNpc != null)
 		{
 			unusedNpc.gameObject.SetActive(true);
+			// A pooled NPC was pooled at zero health; it comes back with its base stats.
+			unusedNpc.stats = (float[])unusedNpc.baseStats.Clone();
 			ObjectFactory.instance.unusedNPC.Remove(unusedNpc);
 			return unusedNpc;
 		}

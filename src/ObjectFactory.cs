@@ -178,6 +178,8 @@ public class ObjectFactory : MonoBehaviour {
 	public void PlayerDied()
 	{
 		Debug.Log("Player is dead!!!");
+		// Enemies stop attacking once the player is not alive.
+		player.isAlive = false;
 		player.gameObject.SetActive(false);
 	}
 }

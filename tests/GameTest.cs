@@ -39,6 +39,14 @@ public abstract class GameTest : IDisposable
 		Run("click StoryButton", "wait 1.5", "click Level" + level, "wait 3");
 	}
 
+	/// <summary>Lets the game run until the condition holds, for at most the given game time.</summary>
+	protected void WaitUntil(Func<bool> condition, float seconds)
+	{
+		for (float t = 0f; t < seconds && !condition(); t += 0.5f)
+			Run("wait 0.5");
+		Assert.True(condition(), "waited " + seconds + " s");
+	}
+
 	protected static bool Printed(string text)
 	{
 		return EngineHost.transcript.Any(line => line.Contains(text));

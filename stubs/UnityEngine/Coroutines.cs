@@ -105,6 +105,9 @@ namespace UnityEngine
 				object y = top.Current;
 				c.waitingFor = null;
 				c.frameQueued = Time.frameCount;
+				// Waiting coroutines resume in the order they yielded.
+				running.Remove(c);
+				running.Add(c);
 				c.queuedAtEndOfFrame = Time.inEndOfFrame;
 				if (y is IEnumerator nested)
 				{
