@@ -32,12 +32,11 @@ public abstract class ShooterTest : GameTest
 		slot.ActivateWithElement(Make(id, slot.transform));
 	}
 
-	protected static void Clear(int v, int h)
+	protected static void Fill(int fromRow, int toRow, kGridElementID id)
 	{
-		GridSlot slot = Slot(v, h);
-		if (slot.gridElement != null)
-			Object.Destroy(slot.gridElement.gameObject);
-		slot.Deactivate();
+		for (int v = fromRow; v <= toRow; v++)
+			for (int h = 0; h < Grid.gSlots[v].Length; h++)
+				Put(v, h, id);
 	}
 
 	/// <summary>The bullet in the gun's firing place.</summary>

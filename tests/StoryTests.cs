@@ -45,9 +45,7 @@ public class StoryTests : ShooterTest
 	{
 		StartMenu();
 		PlayLevel(1);
-		for (int v = 3; v < 5; v++)
-			for (int h = 0; h < Grid.gSlots[v].Length; h++)
-				Put(v, h, kGridElementID.Pedo);
+		Fill(3, 4, kGridElementID.Pedo);
 		Put(3, 0, kGridElementID.Troll);
 		Put(4, 1, kGridElementID.Troll);
 		GridElement hanging = Slot(4, 0).gridElement;
@@ -161,5 +159,56 @@ public class StoryTests : ShooterTest
 		Run("click Pause", "tap 240 700");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Printed("[sound] Shoot/Shoot"));
+	}
+
+	static string[] Places(GridSlot[] slots)
+	{
+		return slots.Select(s => s.v + "," + s.h).OrderBy(x => x).ToArray();
+	}
+
+	[Fact]
+	public void NeighboursFollowTheWideAndNarrowRowsAlsoAfterAShift()
+	{
+		StartMenu();
+		PlayLevel(1);
+		Assert.Equal(new[] { "1,0", "2,1", "3,0" }, Places(Grid.GetNeighbors(2, 0)));
+		Assert.Equal(new[] { "1,4", "2,4", "3,4" }, Places(Grid.GetNeighbors(2, 5)));
+		Assert.Equal(new[] { "0,0", "0,1", "1,1", "2,0", "2,1" }, Places(Grid.GetNeighbors(1, 0)));
+		Assert.Equal(new[] { "2,2", "2,3", "3,1", "3,3", "4,2", "4,3" }, Places(Grid.GetNeighbors(3, 2)));
+		Assert.Equal(new[] { "5,1", "5,2" }, Places(Grid.GetEmptyNeighbors(4, 2)));
+		GridSlot corner = Slot(0, 0);
+		Grid.ShiftDown();
+		Assert.Same(corner, Slot(1, 0));
+		for (int v = 0; v < Grid.gridHeight; v++)
+		{
+			Assert.Equal(v % 2 == 0 ? 5 : 6, Grid.gSlots[v].Length);
+			for (int h = 0; h < Grid.gSlots[v].Length; h++)
+				Assert.True(Slot(v, h).v == v && Slot(v, h).h == h);
+		}
+		Assert.Equal(new[] { "0,0", "1,1", "2,0" }, Places(Grid.GetNeighbors(1, 0)));
+	}
+
+	[Fact]
+	public void ChainsNeedThreeAlikeADerpinaMatchesAnyAndOnlyLoosePiecesDrop()
+	{
+		StartMenu();
+		PlayLevel(1);
+		Fill(2, 4, kGridElementID.Pedo);
+		Put(4, 0, kGridElementID.Troll);
+		Put(4, 1, kGridElementID.Troll);
+		Assert.Null(Grid.ChainReaction(4, 0));
+		Assert.False(Slot(4, 0).isChained || Slot(4, 1).isChained || Slot(4, 0).isEmpty);
+		Put(4, 1, kGridElementID.Derpina);
+		Put(3, 0, kGridElementID.Troll);
+		Assert.Equal(new[] { "3,0", "4,0", "4,1" }, Places(Grid.ChainReaction(4, 0)));
+		Assert.True(Slot(3, 0).isEmpty && Slot(4, 0).isEmpty && Slot(4, 1).isEmpty);
+		Put(5, 0, kGridElementID.Pff);
+		Put(5, 4, kGridElementID.Pff);
+		GridSlot[] dropped = null;
+		GameEvents.gridElementDrop += slots => dropped = slots;
+		Grid.DropDisconectedElements();
+		Assert.Equal(new[] { "5,0" }, Places(dropped));
+		Assert.True(Slot(5, 0).isEmpty);
+		Assert.False(Slot(5, 4).isEmpty || Slot(4, 2).isEmpty);
 	}
 }
