@@ -26,10 +26,10 @@ namespace GameHost
 			foreach (GameObject go in EngineHost.Objects().Where(o => o.activeInHierarchy))
 			{
 				foreach (UILabel l in go.GetComponents<UILabel>())
-					if (l.enabled && l.text != string.Empty)
+					if (Visible(l) && l.text != string.Empty)
 						EngineHost.Output("label " + go.name + ": " + Flat(l.text));
 				foreach (UISprite s in go.GetComponents<UISprite>())
-					if (s.enabled && !string.IsNullOrEmpty(s.spriteName))
+					if (Visible(s) && !string.IsNullOrEmpty(s.spriteName) && s.spriteName != "Button")
 						EngineHost.Output("sprite " + go.name + ": " + s.spriteName);
 			}
 			GridController grid = GridController.instance;
@@ -48,6 +48,20 @@ namespace GameHost
 					queue.Append(' ').Append(ElementName(b.gridElement));
 				EngineHost.Output(queue.ToString());
 			}
+		}
+
+		/// <summary>On, not transparent, and in no transparent panel.</summary>
+		static bool Visible(UIWidget w)
+		{
+			if (!w.enabled || w.alpha <= 0f)
+				return false;
+			for (Transform t = w.transform; t != null; t = t.parent)
+			{
+				UIPanel panel = t.GetComponent<UIPanel>();
+				if (panel != null && panel.alpha <= 0f)
+					return false;
+			}
+			return true;
 		}
 
 		static string ElementName(GridElement e)
