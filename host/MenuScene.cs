@@ -37,9 +37,9 @@ namespace GameHost
 			parent.gameObject.AddComponent<Coins>().coinLabel = Make.Label(name, parent, 180, 360);
 		}
 
-		static LoaderAction Loads(string name, Transform parent, float y, string scene)
+		static LoaderAction Loads(string name, Transform parent, float y, string scene, string caption)
 		{
-			LoaderAction action = Make.Button<LoaderAction>(name, parent, 0, y, "Play");
+			LoaderAction action = Make.Button<LoaderAction>(name, parent, 0, y, caption);
 			action.scene = scene;
 			return action;
 		}
@@ -181,7 +181,7 @@ namespace GameHost
 			Make.Button<NextLevelAction>("NextLevel", v, 0, -100, "Next level");
 			Make.Button<NextLevelAction>("RetryVictory", v, 0, -200, "Retry").retry = true;
 			game.fbBtn = Make.Button<FacebookClick>("Facebook", v, 0, -280, "Share");
-			Loads("MenuVictory", v, -360, "GameMenu");
+			Loads("MenuVictory", v, -360, "GameMenu", "Menu");
 
 			v = View(views, 6, "EndlessGameOver", ui).transform;
 			Make.Label("InMenuBestScore", v, 0, 300);
@@ -191,13 +191,13 @@ namespace GameHost
 			Continue resume = Make.Button<Continue>("Continue", v, 0, 0, "Continue for 3 coins");
 			resume.price = 3;
 			resume.currentMenu = v;
-			Loads("RetryEndless", v, -200, "EndlessMode");
-			Loads("MenuEndless", v, -360, "GameMenu");
+			Loads("RetryEndless", v, -200, "EndlessMode", "Retry");
+			Loads("MenuEndless", v, -360, "GameMenu", "Menu");
 
 			v = View(views, 7, "StoryGameOver", ui).transform;
 			upgrades.gameOverPointsLabel = Make.Label("StoryPoints", v, 0, 150);
 			Make.Button<NextLevelAction>("RetryStory", v, 0, -200, "Retry").retry = true;
-			Loads("MenuStory", v, -360, "GameMenu");
+			Loads("MenuStory", v, -360, "GameMenu", "Menu");
 
 			v = View(views, 8, "Shop", ui).transform;
 			CoinsLabel("CoinsShop", v);
@@ -211,7 +211,7 @@ namespace GameHost
 
 			v = View(views, 10, "EndlessMenu", ui).transform;
 			CoinsLabel("CoinsEndlessMenu", v);
-			Loads("PlayEndless", v, 0, "EndlessMode");
+			Loads("PlayEndless", v, 0, "EndlessMode", "Play");
 			Menu("ShopFromEndless", v, -100, "Shop", 8);
 			Menu("BackEndless", v, -360, "Back", -1);
 

@@ -210,10 +210,6 @@ namespace UnityEngine
 			return Player.playing && Player.name == name;
 		}
 
-		public bool isPlaying
-		{
-			get { return Player.playing; }
-		}
 	}
 
 	/// <summary>One host mapping: when the parameter takes the value, the clip plays.</summary>

@@ -55,11 +55,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static int allCamerasCount
-		{
-			get { return allCameras.Length; }
-		}
-
 		/// <summary>Half the view's height at a distance in front of the camera.</summary>
 		float HalfHeight(float distance)
 		{

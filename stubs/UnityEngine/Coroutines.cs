@@ -39,7 +39,6 @@ namespace UnityEngine
 			get { return isDone ? 1f : 0f; }
 		}
 
-		public bool allowSceneActivation = true;
 	}
 
 	public sealed class Coroutine : YieldInstruction

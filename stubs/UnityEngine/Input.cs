@@ -27,8 +27,6 @@ namespace UnityEngine
 		internal static readonly List<string> queuedKeys = new List<string>();
 		static Vector3 lastPosition;
 
-		public static bool multiTouchEnabled = true;
-
 		public static int touchCount
 		{
 			get { return touches.Count; }
@@ -39,20 +37,10 @@ namespace UnityEngine
 			return touches[index];
 		}
 
-		public static Touch[] touchesArray
-		{
-			get { return touches.ToArray(); }
-		}
-
 		/// <summary>On a touch device the mouse follows the last touch.</summary>
 		public static Vector3 mousePosition
 		{
 			get { return lastPosition; }
-		}
-
-		public static bool GetMouseButton(int button)
-		{
-			return button == 0 && touches.Exists(t => t.fingerId == 0 && t.phase != TouchPhase.Ended);
 		}
 
 		public static bool GetMouseButtonDown(int button)

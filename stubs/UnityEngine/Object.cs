@@ -41,11 +41,6 @@ namespace UnityEngine
 			return !IsNull(o);
 		}
 
-		public int GetInstanceID()
-		{
-			return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";
@@ -71,12 +66,6 @@ namespace UnityEngine
 			if (IsNull(obj))
 				return;
 			Engine.ScheduleDestroy(obj, Time.time + t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if (!IsNull(obj))
-				Engine.DestroyNow(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
@@ -273,10 +262,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
 
-		public bool CompareTag(string value)
-		{
-			return tag == value;
-		}
 
 		/// <summary>Finds an active object by name, or by a path such as "Parent/Child".</summary>
 		public static GameObject Find(string name)
@@ -305,20 +290,6 @@ namespace UnityEngine
 				if (go.tag == tag && go.activeInHierarchy)
 					return go;
 			return null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return FindWithTag(tag);
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Engine.LiveObjects())
-				if (go.tag == tag && go.activeInHierarchy)
-					list.Add(go);
-			return list.ToArray();
 		}
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -362,10 +333,6 @@ namespace UnityEngine
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-		public bool CompareTag(string value) { return owner.tag == value; }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
 
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
 		public Rigidbody2D rigidbody2D { get { return owner.rigidbody2D; } }
@@ -392,10 +359,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled
-		{
-			get { return enabledFlag && owner != null && owner.activeInHierarchy; }
-		}
 	}
 
 	public class MonoBehaviour : Behaviour

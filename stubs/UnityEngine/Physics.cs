@@ -20,7 +20,6 @@ namespace UnityEngine
 		[SerializeField] bool m_UseGravity = true;
 
 		public Vector3 velocity { get { return currentVelocity; } set { currentVelocity = value; } }
-		public float mass { get { return m_Mass; } set { m_Mass = value; } }
 		public float drag { get { return m_Drag; } set { m_Drag = value; } }
 		public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
 		/// <summary>Kept for scripts; no gravity is simulated.</summary>
@@ -132,8 +131,6 @@ namespace UnityEngine
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public float radius { get { return m_Radius; } set { m_Radius = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
-		/// <summary>There is no ground to fall from.</summary>
-		public bool isGrounded { get { return true; } }
 		/// <summary>The speed of the last Move.</summary>
 		public Vector3 velocity { get { return lastVelocity; } }
 

@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		public Vector2 velocity { get { return currentVelocity; } set { currentVelocity = value; } }
 		public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
-		public float mass { get { return m_Mass; } set { m_Mass = value; } }
 	}
 
 	public class Collider2D : Behaviour

@@ -86,7 +86,6 @@ namespace UnityEngine
 		Rect spriteRect;
 
 		public Texture2D texture { get { return spriteTexture; } }
-		public Rect rect { get { return spriteRect; } }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
@@ -217,7 +216,6 @@ namespace UnityEngine
 		bool playing;
 		[SerializeField] float m_EmissionRate = 10f;
 
-		public bool isPlaying { get { return playing; } }
 		public float emissionRate { get { return m_EmissionRate; } set { m_EmissionRate = value; } }
 
 		public void Play()

@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return frameDuration; } }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float fixedDeltaTime = frameDuration;
 		public static float fixedTime { get; private set; }
@@ -114,25 +113,14 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		static string persistentPath;
-
 		public static bool isEditor { get { return false; } }
 		public static bool isWebPlayer { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string loadedLevelName { get { return Scenes.loadedName; } }
-		public static int loadedLevel { get { return Scenes.loadedIndex; } }
-		public static int levelCount { get { return Scenes.buildList.Count; } }
 
 		/// <summary>The game's data folder; the host points it at its data directory.</summary>
 		public static string dataPath
 		{
 			get { return Path.Combine(EngineHost.DataDirectory, "Data"); }
-		}
-
-		public static string persistentDataPath
-		{
-			get { return persistentPath ?? EngineHost.DataDirectory; }
 		}
 
 		public static AsyncOperation LoadLevelAsync(string name)
@@ -153,11 +141,6 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAdditiveAsync(string name)
 		{
 			return Scenes.Request(Scenes.buildList.IndexOf(name), true);
-		}
-
-		public static void LoadLevel(string name)
-		{
-			Scenes.Load(Scenes.buildList.IndexOf(name), false);
 		}
 
 		/// <summary>Every level is on the device, so it is always fully streamed.</summary>
@@ -181,13 +164,7 @@ namespace UnityEngine
 			EngineHost.Output("[screenshot] " + path);
 		}
 
-		public static void OpenURL(string url)
-		{
-			EngineHost.Output("[device] open " + url);
-		}
 	}
-
-	public enum RuntimePlatform { Android = 11 }
 
 	public static class Debug
 	{
@@ -216,9 +193,6 @@ namespace UnityEngine
 		{
 		}
 
-		public static void DrawLine(Vector3 start, Vector3 end, Color color)
-		{
-		}
 	}
 
 	public static class Screen
@@ -230,7 +204,6 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string operatingSystem { get { return "Android OS 4.0.4 API-15 (IMM76D/stand-in)"; } }
-		public static string deviceModel { get { return "stand-in device"; } }
 	}
 
 	public static class AndroidJNI
@@ -245,22 +218,10 @@ namespace UnityEngine
 	{
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "NGUI2D", "GlobalNGUI2D", "RaycastSelectable", "Obstacle" };
 
-		public int value;
-
 		public static int NameToLayer(string layerName)
 		{
 			int i = Array.IndexOf(names, layerName);
 			return string.IsNullOrEmpty(layerName) ? -1 : i;
-		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < names.Length ? names[layer] : string.Empty;
-		}
-
-		public static implicit operator int(LayerMask mask)
-		{
-			return mask.value;
 		}
 	}
 
@@ -347,23 +308,6 @@ namespace UnityEngine
 		{
 			(char type, string value) v;
 			return Store.TryGetValue(key, out v) && v.type == 's' ? v.value : defaultValue;
-		}
-
-		public static bool HasKey(string key)
-		{
-			return Store.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			Store.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Store.Clear();
-			Save();
 		}
 
 		internal static void Forget()
