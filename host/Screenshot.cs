@@ -32,6 +32,11 @@ namespace GameHost
 					if (Visible(s) && !string.IsNullOrEmpty(s.spriteName) && s.spriteName != "Button")
 						EngineHost.Output("sprite " + go.name + ": " + s.spriteName);
 			}
+			foreach (ActiveObject a in Object.FindObjectsOfType<ActiveObject>())
+				if (a is Player || a is NPC)
+					EngineHost.Output(a.objectName + " at " + a.transform.position + ", health " + a.GetStat(kStat.StatHealthPoints).ToString("0.#"));
+				else if (a is Item && a.transform.parent == null)
+					EngineHost.Output("item " + a.objectName + " lying at " + a.transform.position);
 			GridController grid = GridController.instance;
 			if (grid != null && grid.gameObject.activeInHierarchy && grid.gSlots != null)
 				for (int v = 0; v < grid.gSlots.Length; v++)
