@@ -18,6 +18,16 @@ public class EndlessTests : ShooterTest
 		Run("wait 1.5");
 	}
 
+	static string Banner
+	{
+		get { return ExternalsEngine.instance.flurryAdSpace; }
+	}
+
+	static string Fullscreen
+	{
+		get { return ExternalsEngine.instance.flurryFullscreenADSpace; }
+	}
+
 	static float Coins()
 	{
 		return GameController.instance.accountingSystem.GetCurrentValue();
@@ -49,7 +59,7 @@ public class EndlessTests : ShooterTest
 		Assert.StartsWith("Best Score: ", Label("InMenuBestScore"));
 		Assert.Equal("Your Score: " + ScoreController.instance.gameScore, Label("InMenuYourScore"));
 		Assert.True(MenuController.instance.record.activeSelf);
-		Assert.True(Printed("[flurry] ad shown: Glass Mountain Fullscreen"));
+		Assert.True(Printed("[flurry] ad shown: " + Fullscreen));
 	}
 
 	[Fact]
@@ -160,7 +170,7 @@ public class EndlessTests : ShooterTest
 		StartMenu();
 		Run("click ShopButton", "wait 1.5", "click BuyCoins", "click RemoveAds");
 		Assert.True(Printed("[billing] purchase of buy_meme_coins cancelled"));
-		Assert.True(Printed("[billing] purchase of ads_remove_glassmountain cancelled"));
+		Assert.True(Printed("[billing] purchase of " + InAppsController.REMOVE_ADS + " cancelled"));
 		Assert.Equal(3f, Coins());
 		Assert.False(GameController.instance.adsRemoved);
 		IABAndroidManager.RaisePurchaseSucceeded("buy_meme_coins");
@@ -169,7 +179,7 @@ public class EndlessTests : ShooterTest
 		IABAndroidManager.RaisePurchaseSucceeded(InAppsController.REMOVE_ADS);
 		Assert.True(GameController.instance.adsRemoved);
 		Assert.False(Shown("RemoveAds"));
-		Assert.True(Printed("[flurry] ad removed: Glass Mountain Banner"));
+		Assert.True(Printed("[flurry] ad removed: " + Banner));
 		Start();
 		Run("wait 2.5", "click ShopButton", "wait 1.5");
 		Assert.False(Shown("RemoveAds"));
@@ -179,16 +189,16 @@ public class EndlessTests : ShooterTest
 	public void BannersShowAtStartAndAfterLoadsFullScreenAfterAGameAndNoneOnceRemoved()
 	{
 		StartMenu();
-		Assert.Equal(1, CountPrinted("[flurry] ad shown: Glass Mountain Banner"));
+		Assert.Equal(1, CountPrinted("[flurry] ad shown: " + Banner));
 		PlayLevel(1);
-		Assert.Equal(2, CountPrinted("[flurry] ad shown: Glass Mountain Banner"));
+		Assert.Equal(2, CountPrinted("[flurry] ad shown: " + Banner));
 		WinLevel();
-		Assert.Equal(1, CountPrinted("[flurry] ad shown: Glass Mountain Fullscreen"));
+		Assert.Equal(1, CountPrinted("[flurry] ad shown: " + Fullscreen));
 		RemoveAdsController.instance.RemoveAds();
 		Run("click NextLevel", "wait 3");
 		WaitUntil(() => ViewOpen(7), 90);
-		Assert.Equal(2, CountPrinted("[flurry] ad shown: Glass Mountain Banner"));
-		Assert.Equal(1, CountPrinted("[flurry] ad shown: Glass Mountain Fullscreen"));
+		Assert.Equal(2, CountPrinted("[flurry] ad shown: " + Banner));
+		Assert.Equal(1, CountPrinted("[flurry] ad shown: " + Fullscreen));
 	}
 
 	[Fact]
