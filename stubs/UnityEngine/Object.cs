@@ -75,12 +75,6 @@ namespace UnityEngine
 				go.transform.root.gameObject.dontDestroyOnLoad = true;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			T[] all = FindObjectsOfType<T>();
-			return all.Length > 0 ? all[0] : null;
-		}
-
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			List<T> list = new List<T>();
@@ -191,22 +185,6 @@ namespace UnityEngine
 				if (c is T t && !c.destroyed)
 					return t;
 			return default(T);
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c) && !c.destroyed)
-					return c;
-			return null;
-		}
-
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (c.GetType().Name == type && !c.destroyed)
-					return c;
-			return null;
 		}
 
 		public T[] GetComponents<T>()
@@ -328,8 +306,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
@@ -372,23 +348,6 @@ namespace UnityEngine
 			return Coroutines.Start(this, routine, null);
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			return StartCoroutine(methodName, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = Messages.Find(GetType(), methodName);
-			if (m == null)
-			{
-				Debug.LogError("Coroutine " + methodName + " not found on " + name);
-				return null;
-			}
-			object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
-			return Coroutines.Start(this, (IEnumerator)m.Invoke(this, args), methodName);
-		}
-
 		public void StopCoroutine(string methodName)
 		{
 			Coroutines.Stop(this, methodName);
@@ -414,19 +373,9 @@ namespace UnityEngine
 			Invokes.Add(this, methodName, time, repeatRate);
 		}
 
-		public void CancelInvoke()
-		{
-			Invokes.Cancel(this, null);
-		}
-
 		public void CancelInvoke(string methodName)
 		{
 			Invokes.Cancel(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return Invokes.IsInvoking(this, null);
 		}
 
 		public bool IsInvoking(string methodName)

@@ -298,11 +298,6 @@ namespace UnityEngine
 			return list;
 		}
 
-		public static Collider[] OverlapSphere(Vector3 position, float radius)
-		{
-			return OverlapSphere(position, radius, AllLayers);
-		}
-
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
 		{
 			Shape3D sphere = new Shape3D { centre = position, radius = radius, half = new Vector3(radius, radius, radius) };
@@ -313,43 +308,15 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, maxDistance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
+		/// <summary>The nearest collider the ray enters within maxDistance ("Ignore Raycast" aside).</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-		{
-			return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
-		}
-
-		/// <summary>The nearest collider the ray enters within maxDistance.</summary>
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
 			Vector3 dir = direction.normalized;
 			if (dir.sqrMagnitude == 0f)
 				return false;
 			bool found = false;
-			foreach (Collider c in Enabled(layerMask))
+			foreach (Collider c in Enabled(DefaultRaycastLayers))
 			{
 				float distance;
 				Vector3 normal;

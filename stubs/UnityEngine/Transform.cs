@@ -177,16 +177,5 @@ namespace UnityEngine
 				rotation = q * rotation;
 		}
 
-		public void LookAt(Vector3 worldPosition)
-		{
-			Vector3 d = worldPosition - position;
-			if (d.sqrMagnitude > 0f)
-				rotation = Quaternion.LookRotation(d);
-		}
-
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position);
-		}
 	}
 }
