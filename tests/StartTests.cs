@@ -1,4 +1,4 @@
-// Start issue: boot, menus, scene loading, level select and Back (jobs G1-G4, G26).
+// The game's start: boot, menus, scene loading, level select and Back.
 using System.Collections.Generic;
 using System.Linq;
 using GameHost;

@@ -8,14 +8,6 @@ public delegate void FacebookDelegate(FBResult result);
 
 public class FBResult
 {
-	public string Text { get; private set; }
-	public string Error { get; private set; }
-
-	public FBResult(string text, string error)
-	{
-		Text = text;
-		Error = error;
-	}
 }
 
 public static class FB
@@ -36,7 +28,7 @@ public static class FB
 		loggedIn = true;
 		EngineHost.Output("[facebook] signed in (" + scope + ")");
 		if (callback != null)
-			callback(new FBResult("{\"is_logged_in\":true}", null));
+			callback(new FBResult());
 	}
 
 	public static void Logout()
@@ -51,11 +43,11 @@ public static class FB
 		{
 			EngineHost.Output("[facebook] feed not posted: not signed in");
 			if (callback != null)
-				callback(new FBResult(null, "not signed in"));
+				callback(new FBResult());
 			return;
 		}
 		EngineHost.Output("[facebook] feed posted: " + linkDescription);
 		if (callback != null)
-			callback(new FBResult("{\"id\":\"stand-in-post\"}", null));
+			callback(new FBResult());
 	}
 }

@@ -8,7 +8,6 @@ public class UICamera : MonoBehaviour
 	public class MouseOrTouch
 	{
 		public Vector2 pos;
-		public Vector2 delta;
 	}
 
 	public static int currentTouchID = -1;
@@ -36,7 +35,6 @@ public class UICamera : MonoBehaviour
 		if (currentTouch == null)
 			currentTouch = new MouseOrTouch { pos = lastTouchPosition };
 		currentTouch.pos += delta;
-		currentTouch.delta = delta;
 		lastTouchPosition += delta;
 		Send(target, "OnDrag", delta);
 	}

@@ -4,19 +4,15 @@
 // Animator has no state machine; the host maps parameter values to clips with Animator.Map.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Once = 1, Loop = 2 }
 
 	public class AnimationEvent
 	{
 		public float time;
 		public string functionName = string.Empty;
-		public string stringParameter = string.Empty;
-		public float floatParameter;
-		public int intParameter;
 	}
 
 	public class AnimationClip : Object
@@ -69,12 +65,6 @@ namespace UnityEngine
 				players.Add(this);
 		}
 
-		internal void Stop()
-		{
-			playing = false;
-			version++;
-		}
-
 		/// <summary>Once a frame: every playing clip of an enabled component on a live object moves on.</summary>
 		internal static void AdvanceAll()
 		{
@@ -95,7 +85,7 @@ namespace UnityEngine
 				return;
 			int started = version;
 			float length = Math.Max(0f, clip.length);
-			bool loop = (clip.wrapMode == WrapMode.Loop || clip.wrapMode == WrapMode.PingPong) && length > 0f;
+			bool loop = clip.wrapMode == WrapMode.Loop && length > 0f;
 			float to = time + dt;
 			while (true)
 			{
@@ -105,7 +95,7 @@ namespace UnityEngine
 					if (version != started || !Simulation.IsOn(owner))
 						return;
 					if ((e.time > time || fresh && e.time >= time) && e.time <= end)
-						Send(owner.gameObject, e);
+						owner.gameObject.SendMessage(e.functionName, null, SendMessageOptions.RequireReceiver);
 				}
 				if (version != started)
 					return;
@@ -123,31 +113,9 @@ namespace UnityEngine
 					continue;
 				}
 				time = length;
-				if (clip.wrapMode != WrapMode.ClampForever)
-					playing = false;
+				playing = false;
 				return;
 			}
-		}
-
-		/// <summary>Calls the event's function on every script of the object, with the parameter its signature takes.</summary>
-		static void Send(GameObject go, AnimationEvent e)
-		{
-			bool received = false;
-			foreach (Component c in go.components.ToArray())
-			{
-				if (!(c is MonoBehaviour mb) || c.destroyed)
-					continue;
-				MethodInfo m = Messages.Find(mb.GetType(), e.functionName);
-				if (m == null)
-					continue;
-				ParameterInfo[] ps = m.GetParameters();
-				Type t = ps.Length == 0 ? null : ps[0].ParameterType;
-				object arg = t == typeof(string) ? e.stringParameter : t == typeof(float) ? e.floatParameter
-					: t == typeof(int) ? e.intParameter : t == typeof(AnimationEvent) ? (object)e : null;
-				received |= Messages.Call(mb, e.functionName, arg);
-			}
-			if (!received)
-				go.SendMessage(e.functionName, null, SendMessageOptions.RequireReceiver);
 		}
 	}
 
@@ -198,11 +166,6 @@ namespace UnityEngine
 		public void CrossFade(string animation)
 		{
 			Play(animation);
-		}
-
-		public void Stop()
-		{
-			Player.Stop();
 		}
 
 		public bool IsPlaying(string name)
@@ -259,13 +222,8 @@ namespace UnityEngine
 
 		public int GetInteger(string name)
 		{
-			return GetInteger(StringToHash(name));
-		}
-
-		public int GetInteger(int id)
-		{
 			int value;
-			return integers.TryGetValue(id, out value) ? value : 0;
+			return integers.TryGetValue(StringToHash(name), out value) ? value : 0;
 		}
 
 		/// <summary>For the host: when the parameter changes to the value, the clip starts from its beginning.</summary>

@@ -11,22 +11,17 @@ namespace UnityEngine
 		[SerializeField] bool m_Orthographic;
 		[SerializeField] float m_OrthographicSize = 5f;
 		[SerializeField] float m_FieldOfView = 60f;
-		[SerializeField] float m_NearClipPlane = 0.3f;
-		[SerializeField] float m_FarClipPlane = 1000f;
-		[SerializeField] float m_Depth;
 		[SerializeField] int m_CullingMask = -1;
 		[SerializeField] RenderTexture m_TargetTexture;
 
 		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
 		public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
 		public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
-		public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
-		public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
-		public float depth { get { return m_Depth; } set { m_Depth = value; } }
+		internal const float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		/// <summary>The layers the camera sees, one bit each; -1 is every layer.</summary>
 		public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
 		public RenderTexture targetTexture { get { return m_TargetTexture; } set { m_TargetTexture = value; } }
-		public float aspect { get { return Screen.width / (float)Screen.height; } }
+		float aspect { get { return Screen.width / (float)Screen.height; } }
 
 		/// <summary>There is nothing to draw.</summary>
 		public void Render()

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, K = 107 }
+	public enum KeyCode { Escape = 27 }
 
 	public struct Touch
 	{
@@ -15,7 +15,6 @@ namespace UnityEngine
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public static class Input
@@ -54,8 +53,6 @@ namespace UnityEngine
 		}
 
 		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key.ToString().ToLowerInvariant()); }
-		public static bool GetKey(string name) { return keysHeld.Contains(name.ToLowerInvariant()); }
-		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key.ToString().ToLowerInvariant()); }
 		public static bool GetKeyDown(string name) { return keysDown.Contains(name.ToLowerInvariant()); }
 
 		/// <summary>No stick or wheel on the device.</summary>
@@ -69,7 +66,7 @@ namespace UnityEngine
 			foreach (var q in queued)
 			{
 				int i = touches.FindIndex(t => t.fingerId == q.finger);
-				Touch touch = i >= 0 ? touches[i] : new Touch { fingerId = q.finger, position = q.position, tapCount = 1 };
+				Touch touch = i >= 0 ? touches[i] : new Touch { fingerId = q.finger, position = q.position };
 				touch.deltaPosition = q.kind == 0 ? Vector2.zero : q.position - touch.position;
 				touch.position = q.position;
 				touch.phase = q.kind == 0 ? TouchPhase.Began : q.kind == 1 ? TouchPhase.Moved : TouchPhase.Ended;

@@ -7,39 +7,23 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Impulse = 1 }
 
 	public enum CollisionFlags { None = 0 }
 
 	public class Rigidbody : Component
 	{
 		Vector3 currentVelocity;
-		[SerializeField] float m_Mass = 1f;
-		[SerializeField] float m_Drag;
-		[SerializeField] bool m_IsKinematic;
 		[SerializeField] bool m_UseGravity = true;
 
 		public Vector3 velocity { get { return currentVelocity; } set { currentVelocity = value; } }
-		public float drag { get { return m_Drag; } set { m_Drag = value; } }
-		public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
 		/// <summary>Kept for scripts; no gravity is simulated.</summary>
 		public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
 
-		public void AddForce(Vector3 force)
-		{
-			AddForce(force, ForceMode.Force);
-		}
-
+		/// <summary>An impulse on a body of mass 1.</summary>
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			float inverseMass = m_Mass > 0f ? 1f / m_Mass : 0f;
-			switch (mode)
-			{
-				case ForceMode.Force: currentVelocity += force * (inverseMass * Time.fixedDeltaTime); break;
-				case ForceMode.Acceleration: currentVelocity += force * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: currentVelocity += force * inverseMass; break;
-				case ForceMode.VelocityChange: currentVelocity += force; break;
-			}
+			currentVelocity += force;
 		}
 
 		public void MovePosition(Vector3 position)
@@ -76,16 +60,14 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		[SerializeField] Vector3 m_Center;
 		[SerializeField] float m_Radius = 0.5f;
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public float radius { get { return m_Radius; } set { m_Radius = value; } }
 
 		internal override Shape3D WorldShape()
 		{
 			float r = m_Radius * MaxAbs(transform.lossyScale);
-			return new Shape3D { centre = transform.TransformPoint(m_Center), radius = r, half = new Vector3(r, r, r) };
+			return new Shape3D { centre = transform.position, radius = r, half = new Vector3(r, r, r) };
 		}
 	}
 
@@ -112,8 +94,6 @@ namespace UnityEngine
 		[SerializeField] float m_Height = 2f;
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public float radius { get { return m_Radius; } set { m_Radius = value; } }
-		public float height { get { return m_Height; } set { m_Height = value; } }
 
 		internal override Shape3D WorldShape()
 		{
@@ -126,18 +106,12 @@ namespace UnityEngine
 		[SerializeField] Vector3 m_Center;
 		[SerializeField] float m_Radius = 0.5f;
 		[SerializeField] float m_Height = 2f;
-		Vector3 lastVelocity;
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public float radius { get { return m_Radius; } set { m_Radius = value; } }
-		public float height { get { return m_Height; } set { m_Height = value; } }
-		/// <summary>The speed of the last Move.</summary>
-		public Vector3 velocity { get { return lastVelocity; } }
 
 		public CollisionFlags Move(Vector3 motion)
 		{
 			transform.position += motion;
-			lastVelocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
 			return CollisionFlags.None;
 		}
 
@@ -150,7 +124,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
 		public float distance;
 		public Collider collider;
 
@@ -198,27 +171,20 @@ namespace UnityEngine
 		}
 
 		/// <summary>Where a ray from outside first enters the shape; a ray that starts inside does not hit.</summary>
-		internal bool Raycast(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
+		internal bool Raycast(Vector3 origin, Vector3 dir, out float distance)
 		{
 			distance = float.PositiveInfinity;
-			normal = Vector3.zero;
 			if (kind == Kind.Box)
-				return RayBox(origin, dir, out distance, out normal);
+				return RayBox(origin, dir, out distance);
 			Vector3 axisPoint = new Vector3(centre.x, Mathf.Clamp(origin.y, centre.y - segment, centre.y + segment), centre.z);
 			if ((origin - axisPoint).sqrMagnitude < radius * radius)
 				return false;
 			Vector3 top = centre + new Vector3(0f, segment, 0f), bottom = centre - new Vector3(0f, segment, 0f);
 			float t;
 			if (RaySphere(origin, dir, top, out t) && t < distance)
-			{
 				distance = t;
-				normal = (origin + dir * t - top).normalized;
-			}
 			if (segment > 0f && RaySphere(origin, dir, bottom, out t) && t < distance)
-			{
 				distance = t;
-				normal = (origin + dir * t - bottom).normalized;
-			}
 			float a = dir.x * dir.x + dir.z * dir.z;
 			if (segment > 0f && a > 1e-12f)
 			{
@@ -229,10 +195,7 @@ namespace UnityEngine
 					t = (-b - (float)Math.Sqrt(disc)) / a;
 					float y = origin.y + dir.y * t;
 					if (t >= 0f && t < distance && y >= bottom.y && y <= top.y)
-					{
 						distance = t;
-						normal = new Vector3(ox + dir.x * t, 0f, oz + dir.z * t).normalized;
-					}
 				}
 			}
 			return !float.IsInfinity(distance);
@@ -246,10 +209,9 @@ namespace UnityEngine
 			return t >= 0f;
 		}
 
-		bool RayBox(Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
+		bool RayBox(Vector3 origin, Vector3 dir, out float distance)
 		{
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
-			normal = Vector3.zero;
 			distance = 0f;
 			for (int axis = 0; axis < 3; axis++)
 			{
@@ -271,11 +233,7 @@ namespace UnityEngine
 					t2 = swap;
 				}
 				if (t1 > near)
-				{
 					near = t1;
-					float s = d > 0f ? -1f : 1f;
-					normal = new Vector3(axis == 0 ? s : 0f, axis == 1 ? s : 0f, axis == 2 ? s : 0f);
-				}
 				far = Math.Min(far, t2);
 			}
 			distance = near;
@@ -319,11 +277,10 @@ namespace UnityEngine
 			foreach (Collider c in Enabled(DefaultRaycastLayers))
 			{
 				float distance;
-				Vector3 normal;
-				if (c.WorldShape().Raycast(origin, dir, out distance, out normal) && distance <= maxDistance && (!found || distance < hitInfo.distance))
+				if (c.WorldShape().Raycast(origin, dir, out distance) && distance <= maxDistance && (!found || distance < hitInfo.distance))
 				{
 					found = true;
-					hitInfo = new RaycastHit { point = origin + dir * distance, normal = normal, distance = distance, collider = c };
+					hitInfo = new RaycastHit { point = origin + dir * distance, distance = distance, collider = c };
 				}
 			}
 			return found;
@@ -341,11 +298,8 @@ namespace UnityEngine
 		{
 			float dt = Time.fixedDeltaTime;
 			foreach (Rigidbody body in Simulation.Live<Rigidbody>())
-				if (Simulation.IsLive(body) && !body.isKinematic)
-				{
+				if (Simulation.IsLive(body))
 					body.transform.position += body.velocity * dt;
-					body.velocity *= Mathf.Clamp01(1f - body.drag * dt);
-				}
 			List<Collider> colliders = Enabled(AllLayers);
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)

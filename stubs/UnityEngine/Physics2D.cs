@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		Vector2 currentVelocity;
 		[SerializeField] bool m_IsKinematic;
-		[SerializeField] float m_Mass = 1f;
 
 		public Vector2 velocity { get { return currentVelocity; } set { currentVelocity = value; } }
 		public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
@@ -19,15 +18,9 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		[SerializeField] bool m_IsTrigger;
-		[SerializeField] Vector2 m_Offset;
-
-		public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
-		public Vector2 offset { get { return m_Offset; } set { m_Offset = value; } }
-
 		internal Vector2 WorldCentre()
 		{
-			return transform.TransformPoint(new Vector3(m_Offset.x, m_Offset.y, 0f));
+			return transform.position;
 		}
 
 		internal virtual Shape2D WorldShape()
@@ -67,25 +60,19 @@ namespace UnityEngine
 		public Vector2 point;
 		/// <summary>Unit vector from the other collider toward the one receiving the message.</summary>
 		public Vector2 normal;
-		public Collider2D collider;
-		public Collider2D otherCollider;
 	}
 
 	public class Collision2D
 	{
 		public Collider2D collider;
-		public Rigidbody2D rigidbody;
 		public Transform transform;
-		public GameObject gameObject;
 		public ContactPoint2D[] contacts;
 
-		internal Collision2D(Collider2D own, Collider2D other, Vector2 point, Vector2 normal)
+		internal Collision2D(Collider2D other, Vector2 point, Vector2 normal)
 		{
 			collider = other;
-			rigidbody = other.gameObject.GetComponent<Rigidbody2D>();
 			transform = other.transform;
-			gameObject = other.gameObject;
-			contacts = new[] { new ContactPoint2D { point = point, normal = normal, collider = other, otherCollider = own } };
+			contacts = new[] { new ContactPoint2D { point = point, normal = normal } };
 		}
 	}
 
@@ -169,7 +156,7 @@ namespace UnityEngine
 
 		static bool Solid(Collider2D c)
 		{
-			return Simulation.IsOn(c) && !c.isTrigger;
+			return Simulation.IsOn(c);
 		}
 
 		/// <summary>Pairs closer than this stay in contact, so a body pushed out to the surface is not hit again.</summary>
@@ -242,9 +229,9 @@ namespace UnityEngine
 			Shape2D.Contact(hitA.WorldShape(), hitB.WorldShape(), out normal, out point);
 			touching.Add(new Pair<Collider2D>(hitA, hitB));
 			Vector3 before = body.transform.position;
-			hitA.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(hitA, hitB, point, normal), SendMessageOptions.DontRequireReceiver);
+			hitA.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(hitB, point, normal), SendMessageOptions.DontRequireReceiver);
 			if (!hitB.destroyed && !hitB.owner.destroyed)
-				hitB.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(hitB, hitA, point, -normal), SendMessageOptions.DontRequireReceiver);
+				hitB.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(hitA, point, -normal), SendMessageOptions.DontRequireReceiver);
 			// A script that moved the body itself has placed it; otherwise push it back out.
 			if (Simulation.IsLive(body) && Solid(hitA) && Solid(hitB) && body.transform.position == before)
 			{

@@ -1,7 +1,7 @@
 // Stand-ins for Unity's rendering types (Renderer, MeshRenderer, SpriteRenderer, Sprite, Texture,
 // Texture2D, RenderTexture, ParticleSystem), written for this project; not Unity's code. Nothing is
-// drawn: textures stay blank (EncodeToPNG writes a real, all-black PNG), particle systems only keep
-// their playing state, and renderers track whether some camera sees them, for OnBecameVisible and
+// drawn: textures stay blank (EncodeToPNG writes a real, all-black PNG), particle systems play
+// nothing, and renderers track whether some camera sees them, for OnBecameVisible and
 // OnBecameInvisible.
 using System;
 using System.Collections.Generic;
@@ -15,8 +15,6 @@ namespace UnityEngine
 		bool visible;
 		static readonly HashSet<Renderer> seen = new HashSet<Renderer>();
 
-		public bool isVisible { get { return visible; } }
-
 		bool SeenBy(List<Camera> cameras)
 		{
 			if (!Simulation.IsOn(this))
@@ -27,7 +25,7 @@ namespace UnityEngine
 				if ((cam.cullingMask & (1 << gameObject.layer)) == 0)
 					continue;
 				Vector3 v = cam.WorldToViewportPoint(p);
-				if (v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f && v.z >= cam.nearClipPlane && v.z <= cam.farClipPlane)
+				if (v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f && v.z >= Camera.nearClipPlane && v.z <= Camera.farClipPlane)
 					return true;
 			}
 			return false;
@@ -82,18 +80,13 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		Texture2D spriteTexture;
-		Rect spriteRect;
-
-		public Texture2D texture { get { return spriteTexture; } }
-
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { spriteTexture = texture, spriteRect = rect };
+			return new Sprite();
 		}
 	}
 
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture : Object
 	{
@@ -119,10 +112,6 @@ namespace UnityEngine
 
 		/// <summary>Nothing is ever rendered, so there is nothing to read: the texture stays blank.</summary>
 		public void ReadPixels(Rect source, int destX, int destY)
-		{
-		}
-
-		public void Apply()
 		{
 		}
 
@@ -201,57 +190,26 @@ namespace UnityEngine
 	{
 		public static RenderTexture active;
 
-		public int depth { get; private set; }
-
 		public RenderTexture(int width, int height, int depth)
 		{
 			this.width = width;
 			this.height = height;
-			this.depth = depth;
 		}
 	}
 
+	/// <summary>Nothing is drawn, so there is nothing to emit.</summary>
 	public class ParticleSystem : Component
 	{
-		bool playing;
 		[SerializeField] float m_EmissionRate = 10f;
 
 		public float emissionRate { get { return m_EmissionRate; } set { m_EmissionRate = value; } }
 
 		public void Play()
 		{
-			Play(true);
-		}
-
-		public void Play(bool withChildren)
-		{
-			SetPlaying(true, withChildren);
-		}
-
-		public void Stop()
-		{
-			Stop(true);
 		}
 
 		public void Stop(bool withChildren)
 		{
-			SetPlaying(false, withChildren);
-		}
-
-		void SetPlaying(bool value, bool withChildren)
-		{
-			playing = value;
-			if (withChildren)
-				foreach (Transform child in transform.children.ToArray())
-					SetTree(child, value);
-		}
-
-		static void SetTree(Transform t, bool value)
-		{
-			foreach (ParticleSystem p in t.gameObject.GetComponents<ParticleSystem>())
-				p.playing = value;
-			foreach (Transform child in t.children.ToArray())
-				SetTree(child, value);
 		}
 	}
 }

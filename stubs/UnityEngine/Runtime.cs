@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float fixedDeltaTime = frameDuration;
-		public static float fixedTime { get; private set; }
 		public static int frameCount { get; private set; }
 		internal static bool inEndOfFrame;
 
@@ -43,7 +42,6 @@ namespace UnityEngine
 			if (accumulator < fixedDeltaTime - 1e-6f)
 				return false;
 			accumulator -= fixedDeltaTime;
-			fixedTime += fixedDeltaTime;
 			return true;
 		}
 
@@ -52,7 +50,6 @@ namespace UnityEngine
 			time = 0f;
 			deltaTime = 0f;
 			realtimeSinceStartup = 0f;
-			fixedTime = 0f;
 			frameCount = 0;
 			accumulator = 0f;
 			scale = 1f;
@@ -65,7 +62,6 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static readonly List<(AsyncOperation op, int index, bool additive)> pending = new List<(AsyncOperation, int, bool)>();
 		internal static string loadedName = string.Empty;
-		internal static int loadedIndex = -1;
 
 		internal static AsyncOperation Request(int index, bool additive)
 		{
@@ -86,7 +82,6 @@ namespace UnityEngine
 			{
 				Engine.UnloadScene();
 				loadedName = name;
-				loadedIndex = index;
 			}
 			EngineHost.Output("[scene] " + (additive ? "added " : "loaded ") + name);
 			Engine.BuildThenWake(builders[name]);
@@ -107,7 +102,6 @@ namespace UnityEngine
 		{
 			pending.Clear();
 			loadedName = string.Empty;
-			loadedIndex = -1;
 		}
 	}
 
@@ -128,19 +122,9 @@ namespace UnityEngine
 			return Scenes.Request(Scenes.buildList.IndexOf(name), false);
 		}
 
-		public static AsyncOperation LoadLevelAsync(int index)
-		{
-			return Scenes.Request(index, false);
-		}
-
 		public static AsyncOperation LoadLevelAdditiveAsync(int index)
 		{
 			return Scenes.Request(index, true);
-		}
-
-		public static AsyncOperation LoadLevelAdditiveAsync(string name)
-		{
-			return Scenes.Request(Scenes.buildList.IndexOf(name), true);
 		}
 
 		/// <summary>Every level is on the device, so it is always fully streamed.</summary>
@@ -387,12 +371,6 @@ namespace UnityEngine
 		public static IEnumerable<GameObject> Objects()
 		{
 			return Engine.LiveObjects();
-		}
-
-		/// <summary>Builds objects the way a scene load does: all are made, then all wake.</summary>
-		public static void Build(Action build)
-		{
-			Engine.BuildThenWake(build);
 		}
 
 		/// <summary>Forgets every object, time, input and pending load, as a fresh program start.</summary>

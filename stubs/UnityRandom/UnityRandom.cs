@@ -1,6 +1,6 @@
 // Stands in for the UnityRandom library's shuffle bags: a plain stand-in written for this project,
-// not the library's code. Without a seed it draws from the engine's generator
-// (UnityEngine.Random.generator), so runs repeat with the engine's seed.
+// not the library's code. It draws from the engine's generator (UnityEngine.Random.generator), so
+// runs repeat with the engine's seed.
 // No type here is named Random: the game uses this namespace next to UnityEngine and calls Random.Range.
 using System;
 
@@ -14,12 +14,6 @@ namespace URandom
 		{
 			// Read at every draw, so reseeding the engine's generator takes effect here too.
 			source = () => UnityEngine.Random.generator;
-		}
-
-		public UnityRandom(int seed)
-		{
-			System.Random own = new System.Random(seed);
-			source = () => own;
 		}
 
 		public ShuffleBagCollection<T> ShuffleBag<T>(T[] values)
