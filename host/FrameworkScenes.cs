@@ -272,6 +272,15 @@ namespace GameHost
 			return clip;
 		}
 
+		/// <summary>An attack clip: the blade swings in from the player's left to its place in front by the hit, halfway.</summary>
+		static AnimationClip Attack(string name, float length)
+		{
+			AnimationClip clip = Clip(name, length, WrapMode.Once, (length / 2f, "OnHit"), (length, "OnAttackFinish"));
+			for (int i = 0; i <= 3; i++)
+				clip.AddEvent(new AnimationEvent { time = length / 6f * i, functionName = "Swing", floatParameter = 30f * i - 90f });
+			return clip;
+		}
+
 		static GameObject PlayerPrefab()
 		{
 			GameObject prefab = Make.Prefab("SkeletonKing");
@@ -282,12 +291,7 @@ namespace GameHost
 				(kStat.StatArmor, 10), (kStat.StatAttackSpeed, 1), (kStat.StatMoveSpeed, 4), (kStat.StatHealthPoints, 100), (kStat.StatEnergyPoints, 20), (kStat.StatRange, 1)));
 
 			// A three-hit combo: the next hit counts from half of the current clip to its end.
-			AnimationClip[] attacks =
-			{
-				Clip("Attack1", 0.6f, WrapMode.Once, (0.3f, "OnHit"), (0.6f, "OnAttackFinish")),
-				Clip("Attack2", 0.6f, WrapMode.Once, (0.3f, "OnHit"), (0.6f, "OnAttackFinish")),
-				Clip("Attack3", 0.8f, WrapMode.Once, (0.4f, "OnHit"), (0.8f, "OnAttackFinish")),
-			};
+			AnimationClip[] attacks = { Attack("Attack1", 0.6f), Attack("Attack2", 0.6f), Attack("Attack3", 0.8f) };
 			PlayerController controller = prefab.AddComponent<PlayerController>();
 			controller.attackAnimations = attacks;
 			controller.comboEnterTime = new[] { 0.5f, 0.5f, 0.5f };
@@ -309,6 +313,9 @@ namespace GameHost
 			SphereCollider blade = swordObject.AddComponent<SphereCollider>();
 			blade.isTrigger = true;
 			blade.radius = 0.6f;
+			BladeSwing swing = prefab.AddComponent<BladeSwing>();
+			swing.slot = slot;
+			swing.rest = slot.localPosition;
 			return prefab;
 		}
 
@@ -495,6 +502,22 @@ namespace GameHost
 			foreach (InventorySlot slot in GetComponentsInChildren<InventorySlot>())
 				if (!slot.isEquipmentSlot)
 					slot.name = "InvSlot" + slot.index;
+		}
+	}
+
+	/// <summary>
+	/// Host aid: the engine's attack clips turn the weapon slot about the player; the stand-in's clips
+	/// only send events, so they send Swing with the angle the slot turns to (0 is its rest).
+	/// </summary>
+	class BladeSwing : MonoBehaviour
+	{
+		public Transform slot;
+		public Vector3 rest;
+
+		void Swing(float angle)
+		{
+			slot.localRotation = Quaternion.Euler(0f, angle, 0f);
+			slot.localPosition = slot.localRotation * rest;
 		}
 	}
 

@@ -4,7 +4,8 @@ using System;
 
 /// <summary>
 /// Routines to pass to StartCoroutine. The fades run on Time.time, so they pause with
-/// Time.timeScale 0, and they set the exact target alpha at the end before the callback runs.
+/// Time.timeScale 0, and they set the exact target alpha at the end before the callback runs,
+/// unless the alpha was set by others meanwhile (a reused label's Reset).
 /// </summary>
 public static class CoroutineExtensions
 {
@@ -58,17 +59,18 @@ public static class CoroutineExtensions
 	/// </summary>
 	private static IEnumerator Fade(Func<float> getAlpha, Action<float> setAlpha, float to, float duration, Func<float, float> ease, Action onComplete)
 	{
-		float from = getAlpha();
+		float from = getAlpha(), alpha = from;
 		float startTime = Time.time;
 		float endTime = startTime + duration;
 		
 		while(Time.time < endTime)
 		{
 			var easePosition = Mathf.Clamp01((Time.time - startTime) / duration);
-			setAlpha(Mathf.Lerp(from, to, ease(easePosition)));
+			setAlpha(alpha = Mathf.Lerp(from, to, ease(easePosition)));
 			yield return null;
 		}
-		setAlpha(to);
+		if(getAlpha() == alpha)
+			setAlpha(to);
 		
 		if(onComplete != null)
 			onComplete();

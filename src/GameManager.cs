@@ -66,8 +66,7 @@ public class GameManager : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 
 		GameSpecificData.instance.InitLevel(currentLevel, out enemiesCount);
-		// enemiesCount counts burst entries from InitLevel but is reduced by enemies spawned, so
-		// the loop ends on enemy count, not entries drawn.
+		// enemiesCount counts burst entries from InitLevel; each burst drawn counts once.
 		while (enemiesCount > 0)
 		{
 			// Spawning waits while 20 or more enemies are alive; a burst can push the total above
@@ -86,7 +85,7 @@ public class GameManager : MonoBehaviour
 				Debug.Log("[GameManager] _SpawnSystem: Trying to create: " + enemy.gameObject);
 				ObjectFactory.instance.CreateEnemy(enemy, enemyLevel, burstCount, burstFigureAngleCount, burstAnimation);
 				enemiesAlive			+= burstCount;
-				enemiesCount			-= burstCount;
+				enemiesCount--;
 				// Delay data is in milliseconds.
 				yield return new WaitForSeconds(delayTillNextBurst/1000f);
 			}

@@ -85,8 +85,7 @@ public class InventorySystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Fills the first empty entry and saves at once; works on saved data only, without creating
-    /// any slot objects.
+    /// Fills the first empty entry and saves at once; an inventory that is up shows it in its slot.
     /// </summary>
     public static bool TryAddItemToInventory(string itemCode)
     {
@@ -102,6 +101,8 @@ public class InventorySystem : MonoBehaviour
             {
                 Debug.Log("Item added to inventory: " + itemCode);
                 itemCodes[i] = itemCode;
+                if (instance != null)
+                    instance.AddItemToInventorySlot(i, itemCode);
 
                 GameState.instance.SaveData(ITEM_CODES, itemCodes);
                 return true;

@@ -33,7 +33,7 @@ public class ObjectFactory : MonoBehaviour {
 		Vector2[] positionArray = PositionFiguresGenerator.GeneratePositionArrayForPositionsInFigure(count, figureArray);
 		
 		for (int i = 0; i < count; i++) {
-			if (enemy.isSceneObject) {
+			if (enemy.isSceneObject && i == 0) {
 				enemy.transform.position = new Vector3(positionArray[i].x, 1f, positionArray[i].y);
 			} else {
 				Instantiate(enemy.gameObject, new Vector3(positionArray[i].x, 1f, positionArray[i].y), Quaternion.identity);

@@ -217,9 +217,11 @@ public class LevelTests : FrameworkTest
 		NPC back = pooled.Single(n => n.gameObject.activeSelf);
 		Assert.Equal(18f, Health(back));
 		Assert.DoesNotContain(back, ObjectFactory.instance.unusedNPC);
-		// A pooled enemy is moved, not copied: it stands on the last place of the two-enemy burst,
-		// whose figure has a random number of corners.
-		Assert.Contains(Enumerable.Range(2, 14), corners => Vector2.Distance(Ground(back), Burst(2, corners)[1]) < 0.01f);
+		// A pooled enemy is moved to the first place of the two-enemy burst, whose figure has a random
+		// number of corners, and a copy stands on the second; every burst of the level data comes.
+		Assert.Contains(Enumerable.Range(2, 14), corners => Vector2.Distance(Ground(back), Burst(2, corners)[0]) < 0.01f
+			&& Enemies().Any(n => Vector2.Distance(Ground(n), Burst(2, corners)[1]) < 0.01f));
+		Until(() => CountPrinted("Trying to create") == 6, 30);
 	}
 
 	[Fact]
@@ -258,6 +260,17 @@ public class LevelTests : FrameworkTest
 		Run("wait 0.3");
 		Assert.Equal((0, 0), now());
 		Assert.Equal(2, CountPrinted("Attack animation finished"));
+
+		// Each attack swings the blade into a skeleton standing in reach.
+		Until(() => Enemies().Any(n => n.animation.IsPlaying("attack")), 6);
+		NPC target = Enemies().First(n => n.animation.IsPlaying("attack"));
+		target.SetStat(kStat.StatHealthPoints, 100f);
+		for (int i = 0; i < 3; i++)
+		{
+			float before = Health(target);
+			Run("click Attack", "wait 0.7");
+			Assert.True(Health(target) < before);
+		}
 	}
 
 	[Fact]
@@ -332,6 +345,7 @@ public class LevelTests : FrameworkTest
 		Assert.Equal("0100000000", SlotCode("EquipWeapon"));
 		Assert.Null(DropOnPlayer("0200000000"));
 		Assert.Equal("0200000000", Codes(InventoryKey, 12)[11]);
+		Assert.Equal("0200000000", SlotCode("InvSlot11"));
 		Assert.True(DropOnPlayer("0300000000").gameObject.activeInHierarchy);
 		Assert.DoesNotContain("0300000000", Codes(InventoryKey, 12));
 	}
@@ -406,6 +420,9 @@ public class LevelTests : FrameworkTest
 		Until(() => Number(label.label.text) < -4f, 1);
 		Run("wait 0.2");
 		Assert.True(label.label.transform.localPosition.y > y);
+		// Labels taken again from the pool show their numbers too.
+		for (int i = 0; i < 180; i++, Run("wait 0"))
+			Assert.DoesNotContain(All<HUDReusableText>(), c => c.activated && c.label.alpha == 0f);
 	}
 
 	[Fact]
