@@ -24,8 +24,8 @@ public class ObjectFactory : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The level and burstAnimation parameters are not read here. A scene object is only moved,
-	/// never copied, so with count above 1 it ends at the last position.
+	/// The level and burstAnimation parameters are not read here. A scene object is moved to the
+	/// first position; the rest of the burst is copied from it.
 	/// </summary>
 	public void CreateEnemy(NPC enemy, int level, int count, int burstFigureAngleCount, kBurstAnimation burstAnimation)
 	{

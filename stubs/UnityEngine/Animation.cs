@@ -13,6 +13,7 @@ namespace UnityEngine
 	{
 		public float time;
 		public string functionName = string.Empty;
+		public float floatParameter;
 	}
 
 	public class AnimationClip : Object
@@ -95,7 +96,7 @@ namespace UnityEngine
 					if (version != started || !Simulation.IsOn(owner))
 						return;
 					if ((e.time > time || fresh && e.time >= time) && e.time <= end)
-						owner.gameObject.SendMessage(e.functionName, null, SendMessageOptions.RequireReceiver);
+						owner.gameObject.SendMessage(e.functionName, e.floatParameter, SendMessageOptions.RequireReceiver);
 				}
 				if (version != started)
 					return;
