@@ -42,7 +42,7 @@ namespace GameHost
 				for (int v = 0; v < grid.gSlots.Length; v++)
 				{
 					StringBuilder row = new StringBuilder("grid " + v.ToString("00") + ":");
-					foreach (GridSlot slot in grid.gSlots[v])
+					foreach (GridSlot slot in Enumerable.Reverse(grid.gSlots[v]))
 						row.Append(' ').Append(slot == null || slot.isEmpty || slot.gridElement == null ? "." : ElementName(slot.gridElement));
 					EngineHost.Output(row.ToString());
 				}

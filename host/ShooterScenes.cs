@@ -57,7 +57,7 @@ namespace GameHost
 				lucky.pSystem = Make.Obj("Sparkles", lucky.transform).AddComponent<ParticleSystem>();
 				data.luckyElementPrefab[i] = lucky.gameObject;
 			}
-			data.winElement = Element<WinStone>("WinStone", kGridElementID.Unknown).gameObject;
+			data.winElement = Element<WinStone>("WinStone", kGridElementID.ForeverAlone).gameObject;
 
 			GameObject bullet = Make.Prefab("Bullet");
 			bullet.tag = DB.TAG_BULLET;

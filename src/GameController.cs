@@ -193,6 +193,7 @@ public class GameController : MonoBehaviour {
    //on scene loading began
    void OnLoadingBegan( string sceneID )
    {
+      MenuController.instance.record.SetActive( false ); //hide the record of the last game
       switch( sceneID )
       {
          case "EndlessMode": //if we are inside the EndlessMode

@@ -17,8 +17,8 @@ public class LevelAction : MonoBehaviour {
 
     void OnClick() {
         if (isAvailable) {
-            GameController.instance.currentLevel = level;
             if (!Loader.instance.loading && !MenuController.instance.animating) {
+                GameController.instance.currentLevel = level;
                 MenuController.instance.TurnOffCurrentMenu();
                 Loader.instance.LoadLevelAsync("StoryMode");
                 MasterAudio.PlaySound("Click", "Click");

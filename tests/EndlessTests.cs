@@ -215,6 +215,9 @@ public class EndlessTests : ShooterTest
 		PlayerPrefs.SetInt("TapjoyStandIn.Points", 7);
 		Run("wait 1");
 		Assert.Equal(8f, Coins());
+		Start();
+		Run("wait 2.5", "click ShopButton", "wait 1.5");
+		Assert.Equal("10", Label("CoinsShop"));
 	}
 
 	[Fact]

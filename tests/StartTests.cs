@@ -91,6 +91,8 @@ public class StartTests : GameTest
 		Run("wait 2.5", "click StoryButton", "wait 1.5");
 		Assert.Equal("01:05", Label("Level1Time"));
 		Assert.False(Shown("Level2Lock"));
+		Run("click Level2", "click Level1", "wait 3");
+		Assert.Equal("L\n2", Label("InGameLevel"));
 	}
 
 	[Fact]

@@ -76,6 +76,7 @@ public class StoryTests : ShooterTest
 		WaitUntil(() => Printed("[sound] GridShift"), 20);
 		Assert.Same(top, Slot(1, 0));
 		Assert.Equal(1, top.v);
+		Put(WinStoneSlot().v, WinStoneSlot().h, kGridElementID.Pedo);
 		for (int shot = 0; shot < 10; shot++)
 		{
 			Load(kGridElementID.Angry);
@@ -104,6 +105,8 @@ public class StoryTests : ShooterTest
 		GameState.instance.LoadData("StatTimeForLevel_1", out time, "");
 		Assert.Equal(Label("InMenuYourTime").Replace("Your Time: ", ""), time);
 		Assert.True(MenuController.instance.record.activeSelf);
+		Run("click MenuVictory", "wait 3");
+		Assert.False(MenuController.instance.record.activeSelf);
 	}
 
 	[Fact]
@@ -135,12 +138,13 @@ public class StoryTests : ShooterTest
 		Run("click NextLevel", "wait 1");
 		Assert.True(Printed("[sound] Click/canttouchme"));
 		Assert.False(Loader.instance.loading);
-		GameController.instance.currentLevel = 1;
+		GameController.instance.currentLevel = 4;
 		Run("click NextLevel", "wait 3");
-		Assert.Equal("L\n2", Label("InGameLevel"));
+		Assert.Equal("L\n5", Label("InGameLevel"));
 		WaitUntil(() => ViewOpen(7), 90);
 		Run("wait 1.5", "click RetryStory", "wait 3");
-		Assert.Equal(2, GameController.instance.currentLevel);
+		Assert.Equal(5, GameController.instance.currentLevel);
+		Assert.Equal(9, GameController.instance.shiftGridEvery);
 		Assert.False(GameController.instance.gameOver);
 		Assert.Equal("StoryMode", Application.loadedLevelName);
 	}
@@ -200,7 +204,9 @@ public class StoryTests : ShooterTest
 		Assert.False(Slot(4, 0).isChained || Slot(4, 1).isChained || Slot(4, 0).isEmpty);
 		Put(4, 1, kGridElementID.Derpina);
 		Put(3, 0, kGridElementID.Troll);
+		Slot(2, 0).CreateWinStone();
 		Assert.Equal(new[] { "3,0", "4,0", "4,1" }, Places(Grid.ChainReaction(4, 0)));
+		Assert.True(GameController.instance.victory);
 		Assert.True(Slot(3, 0).isEmpty && Slot(4, 0).isEmpty && Slot(4, 1).isEmpty);
 		Put(5, 0, kGridElementID.Pff);
 		Put(5, 4, kGridElementID.Pff);

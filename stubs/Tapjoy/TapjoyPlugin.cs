@@ -1,7 +1,9 @@
 // Stands in for the Tapjoy plug-in (points and offer wall): a plain stand-in written for this
 // project, not the plug-in's code. The point balance the Tapjoy account would keep is kept on the
-// device in PlayerPrefs under "TapjoyStandIn.Points"; every answer comes back at once.
+// device in PlayerPrefs under "TapjoyStandIn.Points"; every answer comes back on the next frame,
+// as the plug-in's does after its round trip.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.Reflection;
@@ -13,6 +15,7 @@ public class TapjoyPlugin : MonoBehaviour
 	// The game's TapjoyViewType.OFFERWALL.
 	const int offerWall = 0;
 	static bool connected;
+	static TapjoyPlugin instance;
 
 	public static event Action connectCallSucceeded;
 	public static event Action connectCallFailed;
@@ -42,7 +45,23 @@ public class TapjoyPlugin : MonoBehaviour
 		set { PlayerPrefs.SetInt(pointsKey, value); }
 	}
 
-	// Nothing to log to, and answers are raised as events directly rather than sent to a handler object.
+	void Awake()
+	{
+		instance = this;
+	}
+
+	static void Later(Action answer)
+	{
+		instance.StartCoroutine(NextFrame(answer));
+	}
+
+	static IEnumerator NextFrame(Action answer)
+	{
+		yield return null;
+		answer();
+	}
+
+	// Nothing to log to, and answers are raised as events rather than sent to a handler object.
 	public static void EnableLogging(bool enable)
 	{
 	}
@@ -55,8 +74,7 @@ public class TapjoyPlugin : MonoBehaviour
 	{
 		connected = true;
 		EngineHost.Output("[tapjoy] connected (app " + appId + ")");
-		if (connectCallSucceeded != null)
-			connectCallSucceeded();
+		Later(() => { if (connectCallSucceeded != null) connectCallSucceeded(); });
 	}
 
 	public static void GetTapPoints()
@@ -64,14 +82,12 @@ public class TapjoyPlugin : MonoBehaviour
 		if (!connected)
 		{
 			EngineHost.Output("[tapjoy] points not fetched: not connected");
-			if (getTapPointsFailed != null)
-				getTapPointsFailed();
+			Later(() => { if (getTapPointsFailed != null) getTapPointsFailed(); });
 			return;
 		}
 		int balance = Balance;
 		EngineHost.Output("[tapjoy] balance: " + balance + " points");
-		if (getTapPointsSucceeded != null)
-			getTapPointsSucceeded(balance);
+		Later(() => { if (getTapPointsSucceeded != null) getTapPointsSucceeded(balance); });
 	}
 
 	public static int QueryTapPoints()
@@ -85,14 +101,12 @@ public class TapjoyPlugin : MonoBehaviour
 		if (!connected || points < 0 || points > balance)
 		{
 			EngineHost.Output("[tapjoy] spending " + points + " points failed (balance " + balance + ")");
-			if (spendTapPointsFailed != null)
-				spendTapPointsFailed();
+			Later(() => { if (spendTapPointsFailed != null) spendTapPointsFailed(); });
 			return;
 		}
 		Balance = balance -= points;
 		EngineHost.Output("[tapjoy] spent " + points + " points, balance " + balance);
-		if (spendTapPointsSucceeded != null)
-			spendTapPointsSucceeded(balance);
+		Later(() => { if (spendTapPointsSucceeded != null) spendTapPointsSucceeded(balance); });
 	}
 
 	public static void AwardTapPoints(int points)
@@ -100,15 +114,13 @@ public class TapjoyPlugin : MonoBehaviour
 		if (!connected || points < 0)
 		{
 			EngineHost.Output("[tapjoy] awarding " + points + " points failed");
-			if (awardTapPointsFailed != null)
-				awardTapPointsFailed();
+			Later(() => { if (awardTapPointsFailed != null) awardTapPointsFailed(); });
 			return;
 		}
 		int balance = Balance + points;
 		Balance = balance;
 		EngineHost.Output("[tapjoy] awarded " + points + " points, balance " + balance);
-		if (awardTapPointsSucceeded != null)
-			awardTapPointsSucceeded();
+		Later(() => { if (awardTapPointsSucceeded != null) awardTapPointsSucceeded(); });
 	}
 
 	public static void ShowOffers()
@@ -116,16 +128,18 @@ public class TapjoyPlugin : MonoBehaviour
 		if (!connected)
 		{
 			EngineHost.Output("[tapjoy] offer wall not shown: not connected");
-			if (showOffersFailed != null)
-				showOffersFailed();
+			Later(() => { if (showOffersFailed != null) showOffersFailed(); });
 			return;
 		}
 		EngineHost.Output("[tapjoy] offer wall shown (balance " + Balance + " points)");
-		if (viewOpened != null)
-			viewOpened.Raise(offerWall);
-		EngineHost.Output("[tapjoy] offer wall closed");
-		if (viewClosed != null)
-			viewClosed.Raise(offerWall);
+		Later(() =>
+		{
+			if (viewOpened != null)
+				viewOpened.Raise(offerWall);
+			EngineHost.Output("[tapjoy] offer wall closed");
+			if (viewClosed != null)
+				viewClosed.Raise(offerWall);
+		});
 	}
 }
 
