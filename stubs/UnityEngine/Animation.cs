@@ -173,7 +173,6 @@ namespace UnityEngine
 		{
 			return Player.playing && Player.name == name;
 		}
-
 	}
 
 	/// <summary>One host mapping: when the parameter takes the value, the clip plays.</summary>
