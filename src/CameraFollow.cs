@@ -34,6 +34,7 @@ public class CameraFollow : MonoBehaviour {
 	{
 		target	 	= null;
 		isFollowing = false;
+		StopAllCoroutines();
 	}
 	
 	IEnumerator _Follow()

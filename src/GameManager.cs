@@ -50,6 +50,11 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
+	public void EnemyDestroyed()
+	{
+		enemiesAlive--;
+	}
+
 	private void CreatePlayer()
 	{
 		int currentCharacter;

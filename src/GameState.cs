@@ -108,11 +108,6 @@ public class GameState : MonoBehaviour
         instance.GetStatistics(statistics, out currentValue, 0);
         currentValue += value;
         instance.UpdateStatistics(statistics, currentValue);
-        
-        if( AchievementsSystem.instance!=null )
-        {
-            AchievementsSystem.instance.StatisticsStatIncreased(statistics, value);
-        }
     }
     
     /// <summary>

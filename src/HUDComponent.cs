@@ -64,6 +64,8 @@ public class HUDComponent : MonoBehaviour
 	{
 		activated = false;
 		isUsable = false;
+		// A label back in the pool keeps no timer or animation of its last use.
+		StopAllCoroutines();
 		
 		// When true, the owner returns every inactive component of this type to the manager's
 		// pool.

@@ -32,7 +32,7 @@ public class MenuManager : MonoBehaviour
 	{
 		
 		GameObject reference = null;
-		int count = 0;
+		int count = -1;
 		
 		// Only the first active menu with this id is matched.
 		for (int i = 0; i < menuCount; i++) 
@@ -44,6 +44,9 @@ public class MenuManager : MonoBehaviour
 					break;
 				}
 			}
+		// A menu id that is not open leaves the list as it is.
+		if (count < 0)
+			return;
 		
 		switch(menuAnimation)
 		{
@@ -51,6 +54,7 @@ public class MenuManager : MonoBehaviour
 			Destroy(reference);
 			break;
 		case kMenuAnimation.MenuAnimationFade :
+			Destroy(reference);
 			break;
 		default:
 			Debug.Log("[MenuManager] DestroyMenuWithAnimation: " + menuAnimation.ToString() + " wrong animation");
@@ -82,6 +86,7 @@ public class MenuManager : MonoBehaviour
 			newMenu = Instantiate(menu, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		case kMenuAnimation.MenuAnimationFade :
+			newMenu = Instantiate(menu, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
 		default:
 			Debug.Log("[MenuManager] InitMenuWithAnimation: " + menuAnimation.ToString() + " wrong animation");

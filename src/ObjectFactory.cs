@@ -96,6 +96,7 @@ public class ObjectFactory : MonoBehaviour {
 		}
 		
 		FinanceSystem.instance.NPCDestroyed(enemy);
+		GameManager.instance.EnemyDestroyed();
 		
 		enemy.gameObject.SetActive(false);
 	}

@@ -27,6 +27,13 @@ public class UILifebar : MonoBehaviour
 		startingSize = uiSprite.transform.localScale;
 	}
 	
+	void OnEnable ()
+	{
+		// Deactivating the object stopped a running animation; it goes on from here.
+		if (animationIsRunning)
+			StartCoroutine (_LifebarAnimation());
+	}
+	
 	public void SetValue( float value, bool animated )
 	{
 		// This is a new value that has to be set

@@ -31,6 +31,7 @@ public class UIMovingAnalog : MonoBehaviour
 	Color startingPointerColor;				// Just a cache...
 	Color startingBackgroundColor;			// Just a cache...
 	bool isAnalogActive;					// Determine if a point is currently active	
+	IEnumerator analogAnimator;				// The running scale/colour animation, stopped before the next starts
 
 	/// <summary>
 	/// One reused slot is refilled and sent every frame; receivers see the same object each time.
@@ -76,10 +77,9 @@ public class UIMovingAnalog : MonoBehaviour
             pointer.transform.localPosition = new Vector3(positionCenter.x,
                                                           positionCenter.y, 0);
 			
-            // Stopping by name works only on coroutines started by name; this one is started by
-            // enumerator.
-            StopCoroutine("_AnalogAnimator");
-            StartCoroutine(_AnalogAnimator(Vector3.Scale(startingPointerSize, animationScaleFactor), 
+            if (analogAnimator != null)
+                StopCoroutine(analogAnimator);
+            StartCoroutine(analogAnimator = _AnalogAnimator(Vector3.Scale(startingPointerSize, animationScaleFactor), 
                                            Vector3.Scale(startingBackgroundSize, animationScaleFactor), 
                                            animateColorTo, animateColorTo));
             // Starting animation - both functions interpolates - moves pointer and resizing the elements
@@ -92,9 +92,10 @@ public class UIMovingAnalog : MonoBehaviour
 		{
 			// This indicates when coroutine should stop
 			isAnalogActive = false;
-			StopCoroutine("_AnalogAnimator");
+			if (analogAnimator != null)
+				StopCoroutine(analogAnimator);
 			// Starting animation - both functions interpolates - moves pointer and resizing the elements
-			StartCoroutine( _AnalogAnimator(startingPointerSize, 
+			StartCoroutine( analogAnimator = _AnalogAnimator(startingPointerSize, 
 											startingBackgroundSize, 
 											startingPointerColor, 
 											startingBackgroundColor) );

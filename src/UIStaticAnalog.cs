@@ -26,6 +26,7 @@ public class UIStaticAnalog : MonoBehaviour
 	Color startingPointerColor;				// Just a cache...
 	Color startingBackgroundColor;			// Just a cache...
 	UICamera.MouseOrTouch mot;				// Holds touch/mouse position
+	IEnumerator analogAnimator;				// The running scale/colour animation, stopped before the next starts
 
 	bool isAnalogActive;					// Determine if a point is currently active	
 	UIElement.Multitype[] mt = new UIElement.Multitype[1];		// Helper array instead of garbage produced by function
@@ -60,10 +61,11 @@ public class UIStaticAnalog : MonoBehaviour
 			
             StartCoroutine(_Calculate());
 	
-			StopCoroutine("_AnalogAnimator");
+			if (analogAnimator != null)
+				StopCoroutine(analogAnimator);
 			
             // Starting animation - both functions interpolates - moves pointer and resizing the elements
-			StartCoroutine( _AnalogAnimator(Vector3.Scale(startingPointerSize, animationScaleFactor), 
+			StartCoroutine( analogAnimator = _AnalogAnimator(Vector3.Scale(startingPointerSize, animationScaleFactor), 
 											Vector3.Scale(startingBackgroundSize, animationScaleFactor), 
 											animateColorTo, animateColorTo) );
 			
@@ -73,9 +75,10 @@ public class UIStaticAnalog : MonoBehaviour
 		{
 			// This indicates when coroutine should stop
 			isAnalogActive = false;
-			StopCoroutine("_AnalogAnimator");
+			if (analogAnimator != null)
+				StopCoroutine(analogAnimator);
 			// Starting animation - both functions interpolates - moves pointer and resizing the elements
-			StartCoroutine( _AnalogAnimator(startingPointerSize, 
+			StartCoroutine( analogAnimator = _AnalogAnimator(startingPointerSize, 
 											startingBackgroundSize, 
 											startingPointerColor, 
 											startingBackgroundColor) );

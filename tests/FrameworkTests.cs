@@ -88,6 +88,11 @@ public class FrameworkTests : FrameworkTest
 		Assert.Equal(Vector3.zero, menu.transform.localPosition);
 		Run("click HideMainMenu", "wait 0");
 		Assert.False(Shown("MainMenuTitle"));
+		GameState.instance.ShowMenuWithAnimation(kMenuID.MenuMain, kMenuAnimation.MenuAnimationFade);
+		Assert.True(Shown("MainMenuTitle"));
+		MenuManager.instance.DestroyMenuWithAnimation(kMenuID.MenuMain, kMenuAnimation.MenuAnimationFade);
+		Run("wait 0");
+		Assert.False(Shown("MainMenuTitle"));
 
 		Run("click Pause");
 		Assert.Equal(0f, Time.timeScale);
@@ -213,6 +218,18 @@ public class LevelTests : FrameworkTest
 		Assert.Contains(Enumerable.Range(2, 14), corners => Vector2.Distance(Ground(back), Burst(2, corners)[0]) < 0.01f
 			&& Enemies().Any(n => Vector2.Distance(Ground(n), Burst(2, corners)[1]) < 0.01f));
 		Until(() => CountPrinted("Trying to create") == 6, 30);
+	}
+
+	[Fact]
+	public void PastTwentyEnemiesAliveTheNextBurstComesOnceSomeAreKilled()
+	{
+		Start("SceneMain", Seed);
+		Run("click LoadLevel1");
+		GameSpecificData.instance.levelData[0].enemies.ForEach(e => e.burstCount = 10);
+		Until(() => CountPrinted("Trying to create") == 2, 10);
+		foreach (NPC n in Enemies().Where(n => n.gameObject.activeSelf))
+			n.SetHealth(0f);
+		Until(() => CountPrinted("Trying to create") == 3, 10);
 	}
 
 	[Fact]
@@ -414,6 +431,21 @@ public class LevelTests : FrameworkTest
 		// Labels taken again from the pool show their numbers too.
 		for (int i = 0; i < 180; i++, Run("wait 0"))
 			Assert.DoesNotContain(All<HUDReusableText>(), c => c.activated && c.label.alpha == 0f);
+		// A label freed early by its owner and taken by another keeps its whole lifetime (2 s).
+		HUDComponent text = HUDManager.instance.CreateHUDOwner(Vector3.zero, 0.5f).SetValue(kHUDComponentType.HUDComponentTypeStaticText, "a");
+		Run("wait 0.6");
+		Assert.Same(text, Hero.hudOwner.SetValue(kHUDComponentType.HUDComponentTypeStaticText, "b"));
+		Run("wait 1.8");
+		Assert.True(text.activated);
+		// A lifebar hidden in the middle of an animation animates again when shown.
+		UILifebar bar = All<UILifebar>()[0];
+		bar.SetValue(0.5f, true);
+		Run("wait 0.1");
+		bar.gameObject.SetActive(false);
+		bar.gameObject.SetActive(true);
+		bar.SetValue(0.2f, true);
+		Run("wait 0.5");
+		Assert.Equal(0.2f, bar.GetValue());
 	}
 
 	[Fact]
