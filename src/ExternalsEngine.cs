@@ -245,10 +245,10 @@ public class ExternalsEngine : MonoBehaviour
 	
 	public void OnTapJoyViewClosed()
 	{
+		UpdateTapJoypoints();
+		
 		if(tapJoyViewClosed!=null)
 		{
-			UpdateTapJoypoints();
-			
 			tapJoyViewClosed();
 		}
 	}
@@ -288,17 +288,26 @@ public class ExternalsEngine : MonoBehaviour
 	
 	public void EventTriggered(String eventName)
 	{
-		flurryInstance.LogEvent(eventName,false);
+		if(useFlurry)
+		{
+			flurryInstance.LogEvent(eventName,false);
+		}
 	}
 	
 	public void StartTimedEvent(String eventName)
 	{
-		flurryInstance.LogEvent(eventName,true);
+		if(useFlurry)
+		{
+			flurryInstance.LogEvent(eventName,true);
+		}
 	}
 	
 	public void StopTimedEvent(String eventName)
 	{
-		flurryInstance.EndTimedEvent(eventName);
+		if(useFlurry)
+		{
+			flurryInstance.EndTimedEvent(eventName);
+		}
 	}
 	
 	public void RemoveFlurryADS()

@@ -168,6 +168,7 @@ public class FlurryController : MonoBehaviour
 		{
 			CancelInvoke("retryLastFetchAndDisplay");
 		}
+		CancelInvoke("retryLastFetch");
 		FlurryAndroid.removeAd(space);
     }
 

@@ -24,6 +24,8 @@ public class GameController : MonoBehaviour {
    UILabel time;      //time label on victory
    int currentTime;   //our current time
 
+   GameObject nextLevel;   //next level button on victory, kept since Find cannot see it while hidden
+
    public bool adsRemoved; //are ads removed?
 
    [HideInInspector]
@@ -58,6 +60,9 @@ public class GameController : MonoBehaviour {
 
    void OnDestroy()
    {
+      ExternalsEngine.updatedTapJoyPoints -= OnTapPointsUpdated;
+      MenuController.viewDidLoad -= OnViewDidLoad;
+      MenuController.viewDidUnload -= OnViewDidUnload;
       InputController.touchEnd -= OnTouchEnd;
    }
    #endregion
@@ -334,10 +339,11 @@ public class GameController : MonoBehaviour {
          }
 
          // 27 matches DB.LEVEL_COUNT.
-         if( currentLevel >= 27 ) //last level - there is no next level
+         if( nextLevel == null )
          {
-            GameObject.Find( "NextLevel" ).SetActive( false );
+            nextLevel = GameObject.Find( "NextLevel" );
          }
+         nextLevel.SetActive( currentLevel < 27 ); //last level - there is no next level
 
          GameObject.Find( "InMenuQuote" ).GetComponent<UILabel>().text = QuotesController.instance.quotes
             [ Mathf.Clamp( currentLevel - 1, 0, DB.LEVEL_COUNT ) ];   //show level message on screen

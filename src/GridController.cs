@@ -209,8 +209,8 @@ public class GridController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A flood fill from every top-row slot. Any occupied slot below row 0 that the fill does not
-	/// reach is hanging and will fall.
+	/// A flood fill from every occupied top-row slot. Any occupied slot below row 0 that the fill
+	/// does not reach is hanging and will fall.
 	/// </summary>
 	GridSlot[] GetDisconectedSlots() {
 		List<GridSlot> _disconectedGemSlots = new List<GridSlot>();
@@ -224,7 +224,8 @@ public class GridController : MonoBehaviour {
 		}
 
 		for(int h = gSlots[0].Length, w = 0; w < h; w++) {
-			ConnectGems(gSlots[0][w]);
+			if(!gSlots[0][w].isEmpty)
+				ConnectGems(gSlots[0][w]);
 		}
 
 		for(int i = 1; i < gridHeight; i++) {

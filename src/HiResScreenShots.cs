@@ -48,6 +48,7 @@ public class HiResScreenShots : MonoBehaviour {
 				
                 // get png data
 				byte[] bytes = screenShot.EncodeToPNG();
+				Destroy(screenShot);
 				
                 // create new name
 				var name = Application.dataPath + "/../screenshots/" + capturePrefix + "_screen" + type.width.ToString () + "x" + type.height.ToString() + "_" + counter.ToString() + ".png";

@@ -28,11 +28,10 @@ public class Loader : MonoBehaviour
 	
 	void Awake()
 	{
-		// A second Loader destroys the existing instance's object rather than itself, and leaves
-		// instance pointing at that destroyed object.
+		// A second Loader destroys its own object and leaves the persistent instance in place.
 		if (instance != null)
         {
-            GameObject.Destroy(instance.gameObject);
+            GameObject.Destroy(gameObject);
         }
         else
         {

@@ -54,9 +54,8 @@ public class LookAtCamera : MonoBehaviour {
         // length.
         if (dist > lookOffset) {
             Quaternion lookAt = Quaternion.LookRotation(lookDir);
-            // Uses Time.deltaTime even in the timed loop, so with a refresh rate turning is slower
-            // than speed suggests.
-            t.rotation = Quaternion.Slerp(t.rotation, lookAt, speed * Time.deltaTime);
+            // Scaled by the time one step covers: a frame, or the refresh rate in the timed loop.
+            t.rotation = Quaternion.Slerp(t.rotation, lookAt, speed * Mathf.Max(Time.deltaTime, refreshRate));
         }
     }
 

@@ -132,11 +132,11 @@ public class MenuController : MonoBehaviour
 	{
 		var currentViewObject = GetCurrentViewObject();
 		
-		// With an empty stack, animating is set and never cleared, which locks every later menu
-		// change.
-		animating = true;
+		// With an empty stack there is nothing to collapse, so animating is set only when a view
+		// collapses, and its callback clears it.
 		if(currentViewObject != null)
 		{
+			animating = true;
 			StartCoroutine(currentViewObject.transform.ScaleToThroughTime(new Vector3(1,0,1), animationDuration/4f, Easing.Linear, ()=>
 			{
 				currentViewObject.SetActive(false);

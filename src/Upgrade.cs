@@ -35,6 +35,10 @@ public class Upgrade : MonoBehaviour {
 		GameEvents.levelUnlocked+=OnLevelUnlocked;
 	}
 	
+	private void OnDestroy() {
+		GameEvents.levelUnlocked-=OnLevelUnlocked;
+	}
+	
 	void OnEnable () {
 		GameEvents.upgradeCompleted += OnUpgradeComplete;
 	}

@@ -233,6 +233,9 @@ public class EndlessTests : ShooterTest
 		Assert.True(Printed("[facebook] feed posted: Quote of level 1."));
 		Assert.True(Printed("[flurry] event: Clicked on Facebook: 0"));
 		Assert.True(Printed("[flurry] event: Completed level: 2"));
+		new GameObject("Externals").AddComponent<ExternalsEngine>().useFlurry = false;
+		Run("click Facebook");
+		Assert.Equal("[sound] Click", EngineHost.transcript.Last());
 	}
 
 	[Fact]
@@ -252,6 +255,11 @@ public class EndlessTests : ShooterTest
 		Run("click Rate now");
 		Assert.True(decision);
 		Assert.False(NativePopup.isOpen);
+		Assert.False(Shown("NextLevel"));
+		Run("click MenuVictory", "wait 3");
+		PlayLevel(1);
+		WinLevel();
+		Assert.True(Shown("NextLevel"));
 	}
 
 	[Fact]

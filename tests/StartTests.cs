@@ -17,11 +17,14 @@ public class StartTests : GameTest
 	{
 		Start();
 		Assert.Equal(1, AlwaysAliveCount());
+		MenuController.instance.TurnOffCurrentMenu();
 		Run("wait 0.5");
 		Assert.False(ViewOpen(0));
 		Run("wait 2");
 		Assert.True(ViewOpen(0));
+		new GameObject("Loader").AddComponent<Loader>();
 		PlayLevel(1);
+		Assert.Equal("StoryMode", Application.loadedLevelName);
 		Run("wait 60", "click MenuStory", "wait 3.5");
 		Assert.Equal("GameMenu", Application.loadedLevelName);
 		Assert.Equal(1, AlwaysAliveCount());

@@ -214,5 +214,9 @@ public class StoryTests : ShooterTest
 		Grid.DropDisconectedElements();
 		Assert.Equal(new[] { "5,0" }, Places(dropped));
 		Assert.False(Slot(5, 4).isEmpty || Slot(4, 2).isEmpty);
+		foreach (GridSlot s in Grid.GetNeighbors(1, 0))
+			s.Deactivate(kGridElementDeactivateType.Simple);
+		Grid.DropDisconectedElements();
+		Assert.Equal(new[] { "1,0" }, Places(dropped));
 	}
 }
