@@ -435,9 +435,8 @@ public class AI : MonoBehaviour
 		
 		private bool EvaluateNewPOI(kPOI newPOI)
 		{
-			// Lower enum values win; since kPOINone is 0, no POI ever replaces a current one, and
-			// kPOIPlayer only replaces kPOINone.
-			if(currentPOI > newPOI)
+			// Higher enum values win, so kPOIPlayer replaces kPOINone and kPOINone replaces nothing.
+			if(currentPOI < newPOI)
 			{
 				currentPOI 						= newPOI;
 				return true;

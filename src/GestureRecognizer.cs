@@ -156,6 +156,7 @@ public class GestureRecognizer : MonoBehaviour
 		
 		if(touchData != null)
 			touchData.isTouchRecognizable = false;
+		touchDataList.Remove(touchData);
 	}
 	
 	
@@ -176,6 +177,7 @@ public class GestureRecognizer : MonoBehaviour
 			
 			if(touches[i2] != null)
 				touches[i2].isTouchRecognizable = false;
+			touchDataList.Remove(touches[i2]);
 		}
 		
 	}

@@ -35,6 +35,10 @@ public class InventorySlot : MonoBehaviour
         {
             Activate();
         }
+        else
+        {
+            Deactivate();
+        }
     }
 
     private void Activate()
@@ -60,6 +64,7 @@ public class InventorySlot : MonoBehaviour
     {
         if (isDown)
         {
+            dragDistance = 0f;
             InventorySystem.instance.SelectSlot(this);
         }
         else

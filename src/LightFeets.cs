@@ -13,20 +13,21 @@ public class LightFeets : Power {
 	}
 	
 	/// <summary>
-	/// Restacking restarts the timer. The bonus already added stays in place while _Update adds
-	/// another one.
+	/// Restacking restarts the timer. The bonus already added is taken off before _Update adds it
+	/// again.
 	/// </summary>
 	public override void OnStack() {
 		Reset();
 	}
 	
 	public override void OnDispell() {
-		Deactivate();
+		Dispell();
 	}
 	
 	private void Dispell() {
 		this.isDispelled = true;
 		updateCoroutine.Kill();
+		localPowerController.aObject.stats[(int)kStat.StatMoveSpeed] -= speedBonus;
 		Deactivate();
 	}
 	
@@ -49,6 +50,7 @@ public class LightFeets : Power {
 	
 	private void Reset() {
 		updateCoroutine.Kill();
+		localPowerController.aObject.stats[(int)kStat.StatMoveSpeed] -= speedBonus;
 		Activate();
 	}
 	

@@ -546,13 +546,14 @@ public static class TransformExtensions  {
     {
         float startTime = Time.time;
         float endTime = startTime + duration;
+        Vector3 angles = t.localEulerAngles;
 
         while (Time.time <= endTime)
         {
             var easePosition = Mathf.Clamp01((Time.time - startTime) / duration);
-            // Adds angular speed in degrees per second to localEulerAngles. Unity renormalizes
-            // those angles on each write, so the stored values wrap into 0..360.
-            t.localEulerAngles += speed * Time.deltaTime * (1 - ease(easePosition));
+            // Adds angular speed in degrees per second to the angles kept here, not to those read
+            // back, which Unity gives in another form past 90 degrees on x.
+            t.localEulerAngles = angles += speed * Time.deltaTime * (1 - ease(easePosition));
 
             yield return null;
         }
@@ -564,10 +565,11 @@ public static class TransformExtensions  {
     public static IEnumerator LocalRotateWithConstantSpeedThroughTime(this Transform t, Vector3 speed, float duration, Action onComplete)
     {
         float endTime = Time.time + duration;
+        Vector3 angles = t.localEulerAngles;
 
         while (Time.time <= endTime)
         {
-            t.localEulerAngles += speed * Time.deltaTime;
+            t.localEulerAngles = angles += speed * Time.deltaTime;
             yield return null;
         }
 
@@ -740,11 +742,12 @@ public static class TransformExtensions  {
     {
         float startTime = Time.time;
         float endTime = startTime + duration;
+        Vector3 angles = t.eulerAngles;
 
         while (Time.time <= endTime)
         {
             var easePosition = Mathf.Clamp01((Time.time - startTime) / duration);
-            t.eulerAngles += speed * Time.deltaTime * (1 - ease(easePosition));
+            t.eulerAngles = angles += speed * Time.deltaTime * (1 - ease(easePosition));
 
             yield return null;
         }
@@ -760,10 +763,11 @@ public static class TransformExtensions  {
     public static IEnumerator RotateWithConstantSpeedThroughTime(this Transform t, Vector3 speed, float duration, Action onComplete)
     {
         float endTime = Time.time + duration;
+        Vector3 angles = t.eulerAngles;
 
         while (Time.time <= endTime)
         {
-            t.eulerAngles += speed * Time.deltaTime;
+            t.eulerAngles = angles += speed * Time.deltaTime;
             yield return null;
         }
 

@@ -156,7 +156,7 @@ public class FrameworkTests : FrameworkTest
 	}
 
 	[Fact]
-	public void MovingPastTheThresholdCancelsALongTouchAndAnIgnoredFingerIsDroppedOnlyOnce()
+	public void MovingPastTheThresholdCancelsALongTouchAndAnIgnoredOrCancelledFingerIsDroppedOnlyOnce()
 	{
 		Start("SceneMain", Seed);
 		List<string> events = Listen();
@@ -173,6 +173,11 @@ public class FrameworkTests : FrameworkTest
 		Assert.Empty(events);
 		Run("down 0 70 70", "up 0");
 		Assert.Equal(new[] { "began (70.0, 70.0)", "end (70.0, 70.0)" }, events);
+		events.Clear();
+		Run("down 2 10 10");
+		InputController.TouchCancel(2, false);
+		Run("up 2", "down 2 20 20", "move 2 30 20", "up 2");
+		Assert.Equal(new[] { "began (10.0, 10.0)", "began (20.0, 20.0)", "moved (10.0, 0.0)", "end (30.0, 20.0)" }, events);
 	}
 }
 
@@ -417,6 +422,21 @@ public class LevelTests : FrameworkTest
 	}
 
 	[Fact]
+	public void LightFeetsAddsItsBonusOnceWhenStackedAndDispellingTakesItOff()
+	{
+		StartLevel();
+		float speed = Hero.GetStat(kStat.StatMoveSpeed), bonus = Hero.GetBaseStat(kStat.StatMoveSpeed) * 0.5f;
+		SSGlobal.instance.AddPowerToTarget(Hero, kPowerID.PowerLightFeets);
+		Run("wait 1");
+		SSGlobal.instance.AddPowerToTarget(Hero, kPowerID.PowerLightFeets);
+		Assert.Equal(speed + bonus, Hero.GetStat(kStat.StatMoveSpeed));
+		Hero.localPowerController.powers[(int)kPowerID.PowerLightFeets].OnDispell();
+		Assert.Equal(speed, Hero.GetStat(kStat.StatMoveSpeed));
+		Run("wait 6");
+		Assert.Equal(speed, Hero.GetStat(kStat.StatMoveSpeed));
+	}
+
+	[Fact]
 	public void TheCameraFollowsThePlayer()
 	{
 		StartLevel();
@@ -486,7 +506,7 @@ public class LevelRuleTests : FrameworkTest
 	}
 
 	[Fact]
-	public void ADragMovesAnItemToAnEmptySlotAndAWrongEquipmentSlotRefusesIt()
+	public void ADragMovesAnItemToAnEmptySlotAWrongEquipmentSlotRefusesItAndAnEmptiedSlotTakesNoTouch()
 	{
 		StartLevel(() => GameState.instance.SaveData(InventoryKey, new[] { "0100000000" }));
 		Transform slot = Session.FindActive("InvSlot0").transform;
@@ -499,5 +519,8 @@ public class LevelRuleTests : FrameworkTest
 		Run("press InvSlot0", "drag InvSlot0 140 70", "release InvSlot0");
 		Assert.Equal(new[] { "", "0100000000" }, new[] { SlotCode("InvSlot0"), SlotCode("InvSlot8") });
 		Assert.Equal("0100000000", Codes(InventoryKey, 12)[8]);
+		Session.FindActive("InvSlot8").GetComponent<InventorySlot>().Init(null, 8);
+		Run("press InvSlot8");
+		Assert.True(Printed("? InvSlot8 cannot be touched now"));
 	}
 }
