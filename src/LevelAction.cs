@@ -15,6 +15,11 @@ public class LevelAction : MonoBehaviour {
         GameEvents.newTime += OnNewTime;
 	}
 
+    void OnDestroy() {
+        GameEvents.levelUnlocked -= OnLevelUnlocked;
+        GameEvents.newTime -= OnNewTime;
+    }
+
     void OnClick() {
         if (isAvailable) {
             if (!Loader.instance.loading && !MenuController.instance.animating) {
