@@ -4,8 +4,7 @@ using System;
 
 /// <summary>
 /// Routines to pass to StartCoroutine. The fades run on Time.time, so they pause with
-/// Time.timeScale 0, and they set the exact target alpha at the end before the callback runs,
-/// unless the alpha was set by others meanwhile (a reused label's Reset).
+/// Time.timeScale 0, and they set the exact target alpha at the end before the callback runs.
 /// </summary>
 public static class CoroutineExtensions
 {
@@ -59,18 +58,17 @@ public static class CoroutineExtensions
 	/// </summary>
 	private static IEnumerator Fade(Func<float> getAlpha, Action<float> setAlpha, float to, float duration, Func<float, float> ease, Action onComplete)
 	{
-		float from = getAlpha(), alpha = from;
+		float from = getAlpha();
 		float startTime = Time.time;
 		float endTime = startTime + duration;
 		
 		while(Time.time < endTime)
 		{
 			var easePosition = Mathf.Clamp01((Time.time - startTime) / duration);
-			setAlpha(alpha = Mathf.Lerp(from, to, ease(easePosition)));
+			setAlpha(Mathf.Lerp(from, to, ease(easePosition)));
 			yield return null;
 		}
-		if(getAlpha() == alpha)
-			setAlpha(to);
+		setAlpha(to);
 		
 		if(onComplete != null)
 			onComplete();
