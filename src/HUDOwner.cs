@@ -73,12 +73,12 @@ public class HUDOwner : MonoBehaviour
 		return comp;
 	}
 	
-	public void SetValue(HUDComponent hudCompoenent, object val, HUDStyle style)
+	public void SetValue(HUDComponent hudComponent, object val, HUDStyle style)
 	{
-		if(style != null && style.id != hudCompoenent.styleID)
-			hudCompoenent.Stylize(style);
+		if(style != null && style.id != hudComponent.styleID)
+			hudComponent.Stylize(style);
 		
-		hudCompoenent.SetValue(val);
+		hudComponent.SetValue(val);
 	}
 	
 	//============================================
