@@ -47,7 +47,7 @@ public class HUDOwner : MonoBehaviour
 		styleData[(int)type] = style;
 	}
 	
-	public HUDStyle GetSyleData(kHUDComponentType type)
+	public HUDStyle GetStyleData(kHUDComponentType type)
 	{
 		return styleData[(int)type];
 	}
