@@ -70,7 +70,7 @@ public class HUDComponent : MonoBehaviour
 		// When true, the owner returns every inactive component of this type to the manager's
 		// pool.
 		if(releaseFromOwner)
-			owner.FreeDeactivedHUDOfType(type);
+			owner.FreeDeactivatedHUDOfType(type);
 	}
 	
 	//===========================================

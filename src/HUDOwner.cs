@@ -125,12 +125,12 @@ public class HUDOwner : MonoBehaviour
 				for(int i3 = rec.Count, i4 = 0; i4 < i3; i4++)
 					(rec[i4].target as HUDComponent).Deactivate(false);
 				
-				FreeDeactivedHUDOfType((kHUDComponentType)i2);
+				FreeDeactivatedHUDOfType((kHUDComponentType)i2);
 			}
 		}
 	}
 	
-	public void FreeDeactivedHUDOfType(kHUDComponentType type)
+	public void FreeDeactivatedHUDOfType(kHUDComponentType type)
 	{
 		// After RemoveAt, i and i2 are stepped back so the element that shifted into slot i2 is
 		// not skipped.
