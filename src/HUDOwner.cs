@@ -95,11 +95,11 @@ public class HUDOwner : MonoBehaviour
 			rec = CreateHUD((int)type);
 		else
 		{
-			for(int i = (huds[(int)type] as List<Recycler>).Count, i2 = 0; i2 < i; i2++)
+			for(int count = (huds[(int)type] as List<Recycler>).Count, i = 0; i < count; i++)
 			{
-				if(((HUDComponent)(huds[(int)type] as List<Recycler>)[i2].target).isUsable)
+				if(((HUDComponent)(huds[(int)type] as List<Recycler>)[i].target).isUsable)
 				{
-					rec = (huds[(int)type] as List<Recycler>)[i2];
+					rec = (huds[(int)type] as List<Recycler>)[i];
 					break;
 				}
 			}
@@ -116,34 +116,34 @@ public class HUDOwner : MonoBehaviour
 	
 	void FreeAllOwnedHUDS()
 	{
-		for(int i = huds.Length, i2 = 0; i2 < i; i2++)
+		for(int hudsCount = huds.Length, i = 0; i < hudsCount; i++)
 		{
-			if(huds[i2] != null)
+			if(huds[i] != null)
 			{
-				List<Recycler> rec = huds[i2] as List<Recycler>;
+				List<Recycler> rec = huds[i] as List<Recycler>;
 				
-				for(int i3 = rec.Count, i4 = 0; i4 < i3; i4++)
-					(rec[i4].target as HUDComponent).Deactivate(false);
+				for(int count = rec.Count, j = 0; j < count; j++)
+					(rec[j].target as HUDComponent).Deactivate(false);
 				
-				FreeDeactivatedHUDOfType((kHUDComponentType)i2);
+				FreeDeactivatedHUDOfType((kHUDComponentType)i);
 			}
 		}
 	}
 	
 	public void FreeDeactivatedHUDOfType(kHUDComponentType type)
 	{
-		// After RemoveAt, i and i2 are stepped back so the element that shifted into slot i2 is
+		// After RemoveAt, count and i are stepped back so the element that shifted into slot i is
 		// not skipped.
-		for(int i = (huds[(int)type] as List<Recycler>).Count, i2 = 0; i2 < i; i2++)
+		for(int count = (huds[(int)type] as List<Recycler>).Count, i = 0; i < count; i++)
 		{
-			Recycler rec = (huds[(int)type] as List<Recycler>)[i2];
+			Recycler rec = (huds[(int)type] as List<Recycler>)[i];
 			
 			if(!((HUDComponent)rec.target).activated)
 			{
 				HUDManager.instance.FreeHUDComponent(type, rec);
-				(huds[(int)type] as List<Recycler>).RemoveAt(i2);
+				(huds[(int)type] as List<Recycler>).RemoveAt(i);
+				count--;
 				i--;
-				i2--;
 			}
 		}
 	}
