@@ -120,10 +120,10 @@ public class HUDOwner : MonoBehaviour
 		{
 			if(huds[i] != null)
 			{
-				List<Recycler> rec = huds[i] as List<Recycler>;
+				List<Recycler> recyclers = huds[i] as List<Recycler>;
 				
-				for(int count = rec.Count, j = 0; j < count; j++)
-					(rec[j].target as HUDComponent).Deactivate(false);
+				for(int count = recyclers.Count, j = 0; j < count; j++)
+					(recyclers[j].target as HUDComponent).Deactivate(false);
 				
 				FreeDeactivatedHUDOfType((kHUDComponentType)i);
 			}
