@@ -83,11 +83,11 @@ public class GestureRecognizer : MonoBehaviour
 	{
 		// An ignored finger is consumed once. Its next begin is dropped and its entry is removed,
 		// so a later touch with the same id is tracked again.
-		for(int i = touchIgnoreList.Count, i2 = 0; i2 < i; i2++)
+		for(int count = touchIgnoreList.Count, i = 0; i < count; i++)
 		{
-			if(touchIgnoreList[i2] == fingerId)
+			if(touchIgnoreList[i] == fingerId)
 			{
-				touchIgnoreList.RemoveAt(i2);
+				touchIgnoreList.RemoveAt(i);
 				return;
 			}
 		}
@@ -165,19 +165,19 @@ public class GestureRecognizer : MonoBehaviour
 		// Iterates over a copy because TouchEnded removes entries from touchDataList.
 		List<TouchData> touches = new List<TouchData>(touchDataList);
 		
-		for(int i = touches.Count, i2 = 0; i2 < i; i2++)
+		for(int count = touches.Count, i = 0; i < count; i++)
 		{
 			
 			// Touch action should not fire doubly.
 			if( shouldFireTouchEnd)
 			{
-				TouchEnded(touches[i2]);
+				TouchEnded(touches[i]);
 				continue;
 			}
 			
-			if(touches[i2] != null)
-				touches[i2].isTouchRecognizable = false;
-			touchDataList.Remove(touches[i2]);
+			if(touches[i] != null)
+				touches[i].isTouchRecognizable = false;
+			touchDataList.Remove(touches[i]);
 		}
 		
 	}
