@@ -79,12 +79,12 @@ public class HUDManager : MonoBehaviour
 		return owner;
 	}
 	
-	public Recycler GetHUDComponentAtPosition(kHUDComponentType type, HUDOwner obj)
+	public Recycler GetHUDComponentAtPosition(kHUDComponentType type, HUDOwner owner)
 	{	
-		Recycler emp = huds[(int)type].objectRecycler.nextFree;	
-		(emp.target as HUDComponent).SetPosition(obj);
+		Recycler recycler = huds[(int)type].objectRecycler.nextFree;	
+		(recycler.target as HUDComponent).SetPosition(owner);
 		
-		return emp;
+		return recycler;
 	}
 	
 	public void FreeHUDComponent(kHUDComponentType type, Recycler rec)
