@@ -104,9 +104,9 @@ public class HUDComponent : MonoBehaviour
 		initialized = true;
 	}
 	
-	public void SetPosition(HUDOwner obj)
+	public void SetPosition(HUDOwner hudOwner)
 	{
-		owner = obj;
+		owner = hudOwner;
 		this.Activate();
 		
 		if(initialized == false)
