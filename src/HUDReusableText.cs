@@ -47,7 +47,7 @@ public class HUDReusableText : HUDComponent
 	{
 		base.SetValue (val);
 
-		string sVal = string.Empty;
+		string text = string.Empty;
 		
 		// Numbers accumulate, so +5 then +3 shows "+8". Any other value replaces the text and
 		// leaves currentValue as it was.
@@ -56,19 +56,19 @@ public class HUDReusableText : HUDComponent
 		else if(val is float)
 			currentValue += (float)val;
 		else
-			sVal = val.ToString();
+			text = val.ToString();
 		
 		
-		if(sVal == string.Empty)
+		if(text == string.Empty)
 		{
 			// Negative totals keep their own minus sign, and zero shows as "0".
 			if(currentValue > 0)
-				sVal = "+" + currentValue.ToString();
+				text = "+" + currentValue.ToString();
 			else
-				sVal = currentValue.ToString();
+				text = currentValue.ToString();
 		}
 			
-		label.text = sVal;	
+		label.text = text;	
 	}
 	
 	public override void Stylize(HUDStyle style)
