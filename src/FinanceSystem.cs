@@ -24,9 +24,9 @@ public class FinanceSystem : MonoBehaviour {
 		experienceSystem.ValueGained(enemy.experienceValue);
 	}
 	
-	public bool UseStatPoint(int statPointAmmount)
+	public bool UseStatPoint(int statPointAmount)
 	{
 		// The result from the stat account is passed back to the caller.
-		return statsSystem.ValueLost(statPointAmmount);
+		return statsSystem.ValueLost(statPointAmount);
 	}
 }
