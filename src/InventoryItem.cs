@@ -7,7 +7,7 @@ public class InventoryItem : MonoBehaviour
     [HideInInspector]
     public Item item;
 
-    public void Init(string itemCode, bool isEquipedItem)
+    public void Init(string itemCode, bool isEquippedItem)
     {
         code = itemCode;
 
@@ -26,7 +26,7 @@ public class InventoryItem : MonoBehaviour
             item.transform.localRotation = Quaternion.Euler(-35f, -90f, 0f);
         }
 
-        if (isEquipedItem)
+        if (isEquippedItem)
         {
             // Equipped items are drawn larger (scale 50) than inventory items (scale 30), with a
             // matching offset.
