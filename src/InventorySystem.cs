@@ -293,14 +293,14 @@ public class InventorySystem : MonoBehaviour
         equipmentSelectUI.SetActive(false);
     }
 
-    public void SelectSlot(InventorySlot item)
+    public void SelectSlot(InventorySlot slot)
     {
         if (selectedSlot != null)
         {
             selectedSlot.background.spriteName = "EmptySlot";
         }
 
-        if (item.isEquipmentSlot)
+        if (slot.isEquipmentSlot)
         {
             inventorySelectUI.SetActive(false);
             equipmentSelectUI.SetActive(true);
@@ -311,7 +311,7 @@ public class InventorySystem : MonoBehaviour
             equipmentSelectUI.SetActive(false);
         }
 
-        selectedSlot = item;
+        selectedSlot = slot;
         selectedSlot.background.spriteName = "SelectedSlot";
     }
 
