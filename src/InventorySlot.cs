@@ -26,10 +26,10 @@ public class InventorySlot : MonoBehaviour
         Deactivate();
     }
 
-    public void Init(InventoryItem invItem, int slot)
+    public void Init(InventoryItem invItem, int slotIndex)
     {
         inventoryItem = invItem;
-        index = slot;
+        index = slotIndex;
 
         if (inventoryItem != null)
         {
