@@ -231,7 +231,7 @@ public class AI : MonoBehaviour
 			thisTransform = ownTransform;
 		}
 		
-		public void ManualDependancyInjector(AIDecisionSystem decisionSYS)
+		public void ManualDependencyInjector(AIDecisionSystem decisionSYS)
 		{
 			sys_Decision = decisionSYS;
 		}
@@ -315,7 +315,7 @@ public class AI : MonoBehaviour
 			playerTransform				= player;
 		}
 		
-		public void ManualDependancyInjector(AIDecisionSystem decisionSYS, AIVisionSystem visionSYS)
+		public void ManualDependencyInjector(AIDecisionSystem decisionSYS, AIVisionSystem visionSYS)
 		{
 			sys_Vision				= visionSYS;
 			sys_Decision			= decisionSYS;
@@ -416,7 +416,7 @@ public class AI : MonoBehaviour
 			player 								= playerTransform;
 		}
 		
-		public void ManualDependancyInjector(AIVisionSystem visionSYS, AIMovementSystem movementSYS)
+		public void ManualDependencyInjector(AIVisionSystem visionSYS, AIMovementSystem movementSYS)
 		{
 			sys_Vision							= visionSYS;
 			sys_Movement						= movementSYS;
