@@ -44,7 +44,7 @@ public class GameManager : MonoBehaviour
 	{
 		switch (buttonAction) 
 		{
-			case 0: 
+			case (int)kGSButtonAction.Attack: 
 				PlayerController.instance.Attack();
 				break;
 		}
