@@ -77,9 +77,7 @@ public class DamageSystem : MonoBehaviour {
 		//Armor formulae: Based in Max Armor
 		float MAX_BLOCK_PERCENT = 0.9f; //Max 90% reduction
 		// Armour reduction is 0.9 times armour over 500, capped at 90%, e.g. armour 250 cuts 45%.
-		float damageFactor = (damage - damage * Mathf.Min(MAX_BLOCK_PERCENT * player.GetStat(kStat.StatArmor) / 500f, MAX_BLOCK_PERCENT)) * blocked;
-		
-		return damageFactor;
+		return (damage - damage * Mathf.Min(MAX_BLOCK_PERCENT * player.GetStat(kStat.StatArmor) / 500f, MAX_BLOCK_PERCENT)) * blocked;
 	}
 	
 	public float CalculateDamageCaused(float damage, int armor) 
@@ -98,9 +96,7 @@ public class DamageSystem : MonoBehaviour {
 		//Armor formulae: Based in Max Armor
 		float MAX_BLOCK_PERCENT = 0.9f; //Max 90% reduction
 		// Uses the target's armour, passed in as armor.
-		float damageFactor = (damage - damage * Mathf.Min(MAX_BLOCK_PERCENT * armor / 500f, MAX_BLOCK_PERCENT)) * critical;
-		
-		return damageFactor;
+		return (damage - damage * Mathf.Min(MAX_BLOCK_PERCENT * armor / 500f, MAX_BLOCK_PERCENT)) * critical;
 	}
 
 	private IEnumerator _DoAfter(float seconds, System.Action action)
