@@ -51,8 +51,7 @@ public class DropSystem : MonoBehaviour
 	private float GetDropValueFromValue(float enemyValue)
 	{
 		// Drop value is the enemy value plus or minus 20%, e.g. 100 gives 80 to 120.
-		float dropValue		= Random.Range(enemyValue * .8f, enemyValue * 1.2f);
-		return dropValue;
+		return Random.Range(enemyValue * .8f, enemyValue * 1.2f);
 	}
 
 	//Still thinking about having a max value for each, and a range of values. By now, success or failure with global range. 
