@@ -40,7 +40,7 @@ public class DropSystem : MonoBehaviour
 		for (int i = 0; i < totalItems; i++)
 			shufflebag [i] = i;
 
-		thebag 			= urand.ShuffleBag<float>(shufflebag); ;
+		thebag 			= urand.ShuffleBag<float>(shufflebag);
 	}
 
 	/* Decreasing values for corresponding item values 
