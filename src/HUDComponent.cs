@@ -70,7 +70,7 @@ public class HUDComponent : MonoBehaviour
 		// When true, the owner returns every inactive component of this type to the manager's
 		// pool.
 		if(releaseFromOwner)
-			owner.FreeDeactivedHUDOfType(type);
+			owner.FreeDeactivatedHUDOfType(type);
 	}
 	
 	//===========================================
@@ -104,9 +104,9 @@ public class HUDComponent : MonoBehaviour
 		initialized = true;
 	}
 	
-	public void SetPosition(HUDOwner obj)
+	public void SetPosition(HUDOwner hudOwner)
 	{
-		owner = obj;
+		owner = hudOwner;
 		this.Activate();
 		
 		if(initialized == false)
