@@ -20,9 +20,9 @@ public class MenuEngine : MonoBehaviour
 		MenuManager.instance.DestroyMenuWithAnimation(menuID,menuAnimation);
 	}
 	
-	public void PermormOperationWith(kReceiver receiver, int operation, UIElement.Multitype[] param, int fingerID)
+	public void PerformOperationWith(kReceiver receiver, int operation, UIElement.Multitype[] param, int fingerID)
 	{
-		Receiver.instance.PermormOperationWith(receiver,operation, param, fingerID);
+		Receiver.instance.PerformOperationWith(receiver,operation, param, fingerID);
 	}
 	
 	public void TouchedAtPoint(Vector2 point, int fingerID)
@@ -40,7 +40,7 @@ public class MenuEngine : MonoBehaviour
 		GameEngine.instance.TouchedAtPoint(point);
 	}
 	
-	public void PermormMenuEngineOperationWith(int operation, UIElement.Multitype[] param)
+	public void PerformMenuEngineOperationWith(int operation, UIElement.Multitype[] param)
 	{
 		switch((kMenuEngineOperation)operation)
 		{

@@ -9,7 +9,7 @@ public class Receiver : MonoBehaviour
 		instance = this;
 	}
 	
-	public void PermormOperationWith(kReceiver receiver, int operation, UIElement.Multitype[] param, int fingerID)
+	public void PerformOperationWith(kReceiver receiver, int operation, UIElement.Multitype[] param, int fingerID)
 	{
 		// Every routed operation makes the gesture recognizer ignore this finger, so UI touches do
 		// not double as gestures.
@@ -18,7 +18,7 @@ public class Receiver : MonoBehaviour
 		switch (receiver)
 		{
 		case kReceiver.ReceiverMenuEngine:
-			MenuEngine.instance.PermormMenuEngineOperationWith(operation, param);
+			MenuEngine.instance.PerformMenuEngineOperationWith(operation, param);
 			break;
 		case kReceiver.ReceiverGameState:
 			MenuEngine.instance.PerformGameStateOperationWith(operation, param);

@@ -53,7 +53,7 @@ public class UIElement : MonoBehaviour
 			
 			count += range[i];
 			
-			Receiver.instance.PermormOperationWith(receiver[i], operation[i], sequence, UICamera.currentTouchID);
+			Receiver.instance.PerformOperationWith(receiver[i], operation[i], sequence, UICamera.currentTouchID);
 		}
 	}
 	
