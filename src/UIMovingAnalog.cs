@@ -105,7 +105,7 @@ public class UIMovingAnalog : MonoBehaviour
 			// Determine id of analog
 			mt[0].Set((int)analogID);
 			// Send direction and distance for later process and stop further touch process on this touch
-			Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, 0, mt, UICamera.currentTouchID);
+			Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, (int)kGameEngineOperation.AnalogInput, mt, UICamera.currentTouchID);
 		}
 	}
 
@@ -126,7 +126,7 @@ public class UIMovingAnalog : MonoBehaviour
 			mt[0].Set((int)analogID);
 
 			// Send direction and distance for later process and stop further touch process on this touch
-            Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, 0, mt, UICamera.currentTouchID);
+            Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, (int)kGameEngineOperation.AnalogInput, mt, UICamera.currentTouchID);
 
 			yield return new WaitForEndOfFrame();
 		}

@@ -88,7 +88,7 @@ public class UIStaticAnalog : MonoBehaviour
 			// Determine id of analog
 			mt[0].Set((int)analogID);
 			// Send direction and distance for later process and stop further touch process on this touch
-			Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, 0, mt, UICamera.currentTouchID);
+			Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, (int)kGameEngineOperation.AnalogInput, mt, UICamera.currentTouchID);
 			
 			// Cleared after the final send; Calculate stops on the flag before reading it again.
 			mot = null;
@@ -114,7 +114,7 @@ public class UIStaticAnalog : MonoBehaviour
 			mt[0].Set((int)analogID);
 			
 			// Send direction and distance for later process and stop further touch process on this touch
-            Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, 0, mt, UICamera.currentTouchID);
+            Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, (int)kGameEngineOperation.AnalogInput, mt, UICamera.currentTouchID);
 			
 			yield return new WaitForEndOfFrame();
 		}
