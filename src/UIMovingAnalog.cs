@@ -36,7 +36,7 @@ public class UIMovingAnalog : MonoBehaviour
 	/// <summary>
 	/// One reused slot is refilled and sent every frame; receivers see the same object each time.
 	/// </summary>
-	UIElement.Multitype[] mt = new UIElement.Multitype[1];		// Helper array instead of garbage produced by function
+	UIElement.Multitype[] param = new UIElement.Multitype[1];		// Helper array instead of garbage produced by function
 
 	/// <summary>
 	/// {"Just a reset"}
@@ -54,7 +54,7 @@ public class UIMovingAnalog : MonoBehaviour
 		// from the touch point.
 		radius = startingBackgroundSize.x / 2;
 		
-		mt[0] = new UIElement.Multitype();
+		param[0] = new UIElement.Multitype();
 	}
 	
 	void OnPress(bool isDown)
@@ -101,11 +101,11 @@ public class UIMovingAnalog : MonoBehaviour
 											startingBackgroundColor) );
 
 			// Initial position
-			mt[0].Set(Vector3.zero);
+			param[0].Set(Vector3.zero);
 			// Determine id of analog
-			mt[0].Set((int)analogID);
+			param[0].Set((int)analogID);
 			// Send direction and distance for later process and stop further touch process on this touch
-			Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, (int)kGameEngineOperation.AnalogInput, mt, UICamera.currentTouchID);
+			Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, (int)kGameEngineOperation.AnalogInput, param, UICamera.currentTouchID);
 		}
 	}
 
@@ -122,11 +122,11 @@ public class UIMovingAnalog : MonoBehaviour
 
 			// Distance is a 0..1 fraction of the radius; 80px drag on a 100 radius gives 0.8.
 			distance = Mathf.Clamp01(Vector2.Distance(analogCenter, point) / radius);
-			mt[0].Set(new Vector3(direction.x, direction.y, distance));
-			mt[0].Set((int)analogID);
+			param[0].Set(new Vector3(direction.x, direction.y, distance));
+			param[0].Set((int)analogID);
 
 			// Send direction and distance for later process and stop further touch process on this touch
-            Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, (int)kGameEngineOperation.AnalogInput, mt, UICamera.currentTouchID);
+            Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, (int)kGameEngineOperation.AnalogInput, param, UICamera.currentTouchID);
 
 			yield return new WaitForEndOfFrame();
 		}

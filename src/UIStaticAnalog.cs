@@ -29,7 +29,7 @@ public class UIStaticAnalog : MonoBehaviour
 	IEnumerator analogAnimator;				// The running scale/colour animation, stopped before the next starts
 
 	bool isAnalogActive;					// Determine if a point is currently active	
-	UIElement.Multitype[] mt = new UIElement.Multitype[1];		// Helper array instead of garbage produced by function
+	UIElement.Multitype[] param = new UIElement.Multitype[1];		// Helper array instead of garbage produced by function
 	
 	/// <summary>
 	/// {"Just a reset"}
@@ -46,7 +46,7 @@ public class UIStaticAnalog : MonoBehaviour
 		
 		radius = startingBackgroundSize.x / 2;
 		
-		mt[0] = new UIElement.Multitype();
+		param[0] = new UIElement.Multitype();
 	}
 	
 	void OnPress(bool isDown)
@@ -84,11 +84,11 @@ public class UIStaticAnalog : MonoBehaviour
 											startingBackgroundColor) );
 
 			// Initial position
-			mt[0].Set(Vector3.zero);
+			param[0].Set(Vector3.zero);
 			// Determine id of analog
-			mt[0].Set((int)analogID);
+			param[0].Set((int)analogID);
 			// Send direction and distance for later process and stop further touch process on this touch
-			Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, (int)kGameEngineOperation.AnalogInput, mt, UICamera.currentTouchID);
+			Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, (int)kGameEngineOperation.AnalogInput, param, UICamera.currentTouchID);
 			
 			// Cleared after the final send; Calculate stops on the flag before reading it again.
 			mot = null;
@@ -110,11 +110,11 @@ public class UIStaticAnalog : MonoBehaviour
 			// Distance is divided by the height scale so the radius is in reference-layout units;
 			// result stays within 0..1.
 			distance = Mathf.Clamp01(Vector2.Distance(startingPosition, point) / radius / ((float)Screen.height / 768));
-			mt[0].Set(new Vector3(direction.x, direction.y, distance));
-			mt[0].Set((int)analogID);
+			param[0].Set(new Vector3(direction.x, direction.y, distance));
+			param[0].Set((int)analogID);
 			
 			// Send direction and distance for later process and stop further touch process on this touch
-            Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, (int)kGameEngineOperation.AnalogInput, mt, UICamera.currentTouchID);
+            Receiver.instance.PerformOperationWith(kReceiver.ReceiverGameEngine, (int)kGameEngineOperation.AnalogInput, param, UICamera.currentTouchID);
 			
 			yield return new WaitForEndOfFrame();
 		}
