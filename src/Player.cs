@@ -89,9 +89,9 @@ public class Player : ActiveObject, IPlayer
             case kAttackType.AttackTypeNone:
                 return 0;
             case kAttackType.AttackTypeMelee:
-                return Random.Range(this.stats[4], this.stats[5])*_strengthModifier;
+                return Random.Range(this.stats[(int)kStat.StatMininumDamage], this.stats[(int)kStat.StatMaximumDamage])*_strengthModifier;
             case kAttackType.AttackTypeMagic:
-                return Random.Range(this.stats[4], this.stats[5])*_magicModifier;
+                return Random.Range(this.stats[(int)kStat.StatMininumDamage], this.stats[(int)kStat.StatMaximumDamage])*_magicModifier;
             default:
                 return 0;
         }
