@@ -158,9 +158,7 @@ public class ObjectFactory : MonoBehaviour {
 		GameData.ItemAttribute itemAttributeB = GameData.instance.itemAttributeB[decodedItem[3]];
 		
 		// Level 0 adds no suffix. Level 3 produces "A Sword B +3" for a prefab named Sword.
-		string itemName = itemAttributeA.name + " " + item + " " + itemAttributeB.name + (decodedItem[4] > 0 ? " +" + decodedItem[4]: string.Empty);
-		
-		return itemName;
+		return itemAttributeA.name + " " + item + " " + itemAttributeB.name + (decodedItem[4] > 0 ? " +" + decodedItem[4]: string.Empty);
 	}
 	
 	public void ActiveObjectDestroyed(ActiveObject aObject)
