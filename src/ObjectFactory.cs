@@ -153,12 +153,12 @@ public class ObjectFactory : MonoBehaviour {
 	
 	public static string GetItemName(int[] decodedItem)
 	{
-		string item = GameData.instance.itemPrefabs[decodedItem[0]].GetComponent<Item>().objectName;
+		string baseName = GameData.instance.itemPrefabs[decodedItem[0]].GetComponent<Item>().objectName;
 		GameData.ItemAttribute itemAttributeA = GameData.instance.itemAttributeA[decodedItem[2]];
 		GameData.ItemAttribute itemAttributeB = GameData.instance.itemAttributeB[decodedItem[3]];
 		
 		// Level 0 adds no suffix. Level 3 produces "A Sword B +3" for a prefab named Sword.
-		return itemAttributeA.name + " " + item + " " + itemAttributeB.name + (decodedItem[4] > 0 ? " +" + decodedItem[4]: string.Empty);
+		return itemAttributeA.name + " " + baseName + " " + itemAttributeB.name + (decodedItem[4] > 0 ? " +" + decodedItem[4]: string.Empty);
 	}
 	
 	public void ActiveObjectDestroyed(ActiveObject aObject)
