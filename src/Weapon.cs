@@ -43,7 +43,7 @@ public class Weapon : Item, IWeapon
     }
                                     // Interface: IWeapon (end)
 
-    private void OnTriggerEnter(Collider targetCollision)
+    private void OnTriggerEnter(Collider targetCollider)
     {
         // A weapon with no parent is lying loose in the world, not held, so touching something
         // must not deal damage.
@@ -53,10 +53,10 @@ public class Weapon : Item, IWeapon
         }
 
         // The tag is read from the root object, so a hit on any child collider of an enemy counts.
-        if(targetCollision.transform.root.tag == "Enemy")
+        if(targetCollider.transform.root.tag == "Enemy")
         {
             // Null when the tagged root has no NPC component. DoDamage then does nothing.
-            currentTarget = targetCollision.transform.root.GetComponent<NPC>();
+            currentTarget = targetCollider.transform.root.GetComponent<NPC>();
 
             DoDamage();
         }
