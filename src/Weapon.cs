@@ -27,7 +27,7 @@ public class Weapon : Item, IWeapon
     /// <summary>
     /// Toggling enabled also switches Unity's per-frame callbacks for this component.
     /// </summary>
-    public virtual void Active()
+    public virtual void Activate()
     {
         this.enabled = true;
     }
