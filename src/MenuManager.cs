@@ -32,7 +32,7 @@ public class MenuManager : MonoBehaviour
 	{
 		
 		GameObject reference = null;
-		int count = -1;
+		int index = -1;
 		
 		// Only the first active menu with this id is matched.
 		for (int i = 0; i < menuCount; i++) 
@@ -40,12 +40,12 @@ public class MenuManager : MonoBehaviour
 				if (activeMenus[i].menu == menuID) 
 				{
 					reference = activeMenus[i].menuObject;
-					count = i;
+					index = i;
 					break;
 				}
 			}
 		// A menu id that is not open leaves the list as it is.
-		if (count < 0)
+		if (index < 0)
 			return;
 		
 		switch(menuAnimation)
@@ -62,7 +62,7 @@ public class MenuManager : MonoBehaviour
 		}
 		
 		// The list entry is removed whatever animation was requested.
-		activeMenus.RemoveAt(count);
+		activeMenus.RemoveAt(index);
 		menuCount--;
 	}
 	
