@@ -54,16 +54,16 @@ public class SSGlobal : MonoBehaviour {
 		} 
 	}
 	
-	public void AddPowerToTargetArray(ActiveObject[] aObject, kPowerID power) {
-		int cnt = aObject.Length;
+	public void AddPowerToTargetArray(ActiveObject[] targets, kPowerID power) {
+		int cnt = targets.Length;
 		
 		for (int i = 0; i < cnt; i++) {
-			AddPowerToTarget(aObject[i], power);
+			AddPowerToTarget(targets[i], power);
 		}
 	}
 	
-	public void AddPowerToTargetArrayEveryFrame(ActiveObject[] aObject, kPowerID power) {
-		StartCoroutine(_AddPowerToTargetArrayWithDelay(aObject, power));
+	public void AddPowerToTargetArrayEveryFrame(ActiveObject[] targets, kPowerID power) {
+		StartCoroutine(_AddPowerToTargetArrayWithDelay(targets, power));
 	}
 	
 	public void RemovePowerFromTarget(Power pow) {
@@ -74,11 +74,11 @@ public class SSGlobal : MonoBehaviour {
 	/// <summary>
 	/// Applies the power to one target per frame to spread the cost.
 	/// </summary>
-	IEnumerator _AddPowerToTargetArrayWithDelay(ActiveObject[] aObject, kPowerID power) {
-		int targetCount = aObject.Length;
+	IEnumerator _AddPowerToTargetArrayWithDelay(ActiveObject[] targets, kPowerID power) {
+		int targetCount = targets.Length;
 		
 		for (int i = 0; i < targetCount; i++) {
-			AddPowerToTarget(aObject[i], power);
+			AddPowerToTarget(targets[i], power);
 			yield return new WaitForEndOfFrame();
 		}
 	}
