@@ -221,11 +221,11 @@ public static class TransformExtensions  {
 
     /// <summary>
     /// Moves along a spiral around "to" in the XZ plane; y comes straight from to.y. The angle in
-    /// degrees is progress * countCicles * 360 and the radius shrinks from radius to 0. For
-    /// example, halfway through with countCicles 2 gives 360 degrees at half the radius. The spiral
+    /// degrees is progress * countCycles * 360 and the radius shrinks from radius to 0. For
+    /// example, halfway through with countCycles 2 gives 360 degrees at half the radius. The spiral
     /// point is also blended from the start by ease(progress).
     /// </summary>
-    public static IEnumerator LocalMoveInCircleHorizontalThroughTime(this Transform t, Vector3 to, float radius, float countCicles, float duration, Func<float, float> ease, Action onComplete)
+    public static IEnumerator LocalMoveInCircleHorizontalThroughTime(this Transform t, Vector3 to, float radius, float countCycles, float duration, Func<float, float> ease, Action onComplete)
     {
         float startTime = Time.time;
         float endTime = startTime + duration;
@@ -245,7 +245,7 @@ public static class TransformExtensions  {
             // previous frame's values. The first frame is at angle 0, which puts the point at +z
             // from "to".
             currentRadius = radius * (1 - easePosition);
-            currentAlpha = easePosition * countCicles * 360;
+            currentAlpha = easePosition * countCycles * 360;
 
             yield return null;
         }
@@ -477,7 +477,7 @@ public static class TransformExtensions  {
             onComplete();
     }
 
-    public static IEnumerator MoveInCircleHorizontalThroughTime(this Transform t, Vector3 to, float radius, float countCicles, float duration, Func<float, float> ease, Action onComplete)
+    public static IEnumerator MoveInCircleHorizontalThroughTime(this Transform t, Vector3 to, float radius, float countCycles, float duration, Func<float, float> ease, Action onComplete)
     {
         float startTime = Time.time;
         float endTime = startTime + duration;
@@ -494,7 +494,7 @@ public static class TransformExtensions  {
                 ease(easePosition));
 
             currentRadius = radius * (1 - easePosition);
-            currentAlpha = easePosition * countCicles * 360;
+            currentAlpha = easePosition * countCycles * 360;
 
             yield return null;
         }
