@@ -914,7 +914,7 @@ public static class TransformExtensions  {
     /// Grows the scale linearly. For example, speed (1,1,1) for 0.5 seconds adds about 0.5 on each
     /// axis. A negative speed can push the scale past 0 and flip the object.
     /// </summary>
-    public static IEnumerator ScaleWithConstantSpeedThoughTime(this Transform t, Vector3 speed, float duration, Action onComplete)
+    public static IEnumerator ScaleWithConstantSpeedThroughTime(this Transform t, Vector3 speed, float duration, Action onComplete)
     {
         float endTime = Time.time + duration;
 
