@@ -224,7 +224,7 @@ public class GameController : MonoBehaviour {
 
       MenuController.instance.FadeBlackTo( 1f, 2f ); //fade black
       // Spins the camera six full turns during the 2 s fade to black.
-      StartCoroutine( Camera.main.transform.LocalRotateAmoutThroughTime(
+      StartCoroutine( Camera.main.transform.LocalRotateAmountThroughTime(
          new Vector3( 0, 0, 360 * 6 ), 2f, Easing.Exponential.easeIn, ( ) => { } ) );
       StartCoroutine( GridController.instance.finishLine.MoveToThroughTime(
          new Vector3( 0, 10, 0), 0.5f, Easing.Linear, null ) );

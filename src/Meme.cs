@@ -79,7 +79,7 @@ public class Meme : GridElement
 				StartCoroutine(t.ScaleToThroughTime(Vector3.zero, 0.8f, Easing.Linear, ()=>{}));
 			}));
 			
-			StartCoroutine(t.LocalRotateAmoutThroughTime(new Vector3(0,0,1080), 1f, Easing.Linear, ()=>
+			StartCoroutine(t.LocalRotateAmountThroughTime(new Vector3(0,0,1080), 1f, Easing.Linear, ()=>
 			{
 				Destroy(gameObject, 5f);
 			}));

@@ -582,7 +582,7 @@ public static class TransformExtensions  {
     /// rotation, so any earlier rotation is replaced. Uses unscaled time and steps at the end of
     /// each frame.
     /// </summary>
-    public static IEnumerator LocalRotateAmoutThroughTime(this Transform t, Vector3 amount, float duration, Func<float, float> ease, Action onComplete)
+    public static IEnumerator LocalRotateAmountThroughTime(this Transform t, Vector3 amount, float duration, Func<float, float> ease, Action onComplete)
     {
         float startTime = Time.realtimeSinceStartup;
         float endTime = startTime + duration;

@@ -49,7 +49,7 @@ public class WinStone : GridElement {
       // Victory is raised first. The rotate, scale and fade only animate the stone away.
       GameEvents.OnVictory();
       int randomDirection = Random.Range( 0f, 1f ) > 0.5f ? -1 : 1;  //random effect after smash
-      StartCoroutine( t.LocalRotateAmoutThroughTime(
+      StartCoroutine( t.LocalRotateAmountThroughTime(
          new Vector3( 0, 0, randomDirection * 360 * 3 ), 1, Easing.Linear, null ) );
       StartCoroutine( t.ScaleToThroughTime( Vector3.zero, 1, Easing.Linear, null ) );
       StartCoroutine( spriteRenderer.FadeOut( 1, Easing.Linear, null ) );
