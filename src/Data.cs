@@ -49,7 +49,7 @@ public class Data : MonoBehaviour {
       // Lucky chance is 10 plus upgrade slot 1, out of 100. With upgrade 5 that is a 15 percent
       // chance.
       float luckCheck = Random.Range( 0f, 100f );
-      if( luckCheck < DB.LUCK_DEFAULT_LUCKY_MEME_CHANCE + UpgradesController.instance.upgrade[ 1 ] )
+      if( luckCheck < DB.LUCK_DEFAULT_LUCKY_MEME_CHANCE + UpgradesController.instance.upgrade[ (int)kUpgradeID.Luck ] )
       {
          // The same index range serves both arrays, so luckyElementPrefab needs at least b
          // entries.

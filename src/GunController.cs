@@ -78,8 +78,8 @@ public class GunController : MonoBehaviour
 		
 		// Assigning through the property runs its loop, so the pool must already exist before this
 		// line.
-		unlockedBullets = UpgradesController.instance.upgrade[0];
-		aimTime = UpgradesController.instance.upgrade[5];
+		unlockedBullets = UpgradesController.instance.upgrade[(int)kUpgradeID.UpcomingShots];
+		aimTime = UpgradesController.instance.upgrade[(int)kUpgradeID.AimTime];
 	}
 	
 	void Update()
