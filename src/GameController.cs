@@ -338,12 +338,11 @@ public class GameController : MonoBehaviour {
             GameObject.Find( "InMenuQuoteTitle" ).GetComponent<UILabel>().text = "LEVEL QUOTE";
          }
 
-         // 27 matches DB.LEVEL_COUNT.
          if( nextLevel == null )
          {
             nextLevel = GameObject.Find( "NextLevel" );
          }
-         nextLevel.SetActive( currentLevel < 27 ); //last level - there is no next level
+         nextLevel.SetActive( currentLevel < DB.LEVEL_COUNT ); //last level - there is no next level
 
          GameObject.Find( "InMenuQuote" ).GetComponent<UILabel>().text = QuotesController.instance.quotes
             [ Mathf.Clamp( currentLevel - 1, 0, DB.LEVEL_COUNT ) ];   //show level message on screen

@@ -15,7 +15,7 @@ public class NextLevelAction : MonoBehaviour
 
 			// Level 27 is the last; going past it only plays the refusal sound. Retry skips the
 			// increment so the same level reloads.
-			if(next <= 27)
+			if(next <= DB.LEVEL_COUNT)
 			{
 				MenuController.instance.TurnOffCurrentMenu();
 				
