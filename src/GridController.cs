@@ -56,7 +56,7 @@ public class GridController : MonoBehaviour {
 		fillHeight = Mathf.RoundToInt ((float)f / ResolutionIndependent.modifier);
 		// finishGameAt indexes gSlots, so it must stay below gridHeight or the finish checks will
 		// index past the last row.
-		finishGameAt = 12 - (f - fillHeight);
+		finishGameAt = DB.GAMEOVER_GRID_LINE - (f - fillHeight);
 
 		GenerateGrid (gridHeight, gridWidth);
 		t.localScale = t.localScale * ResolutionIndependent.modifier;
@@ -279,7 +279,7 @@ public class GridController : MonoBehaviour {
 
 		// Only groups of three or more burst. A smaller group has its isChained flags cleared so
 		// later searches can visit those slots again.
-		if(_count >= 3) {
+		if(_count >= DB.GEM_COUNT_TO_TRIGGER_CHAIN_REACTION) {
 			GameEvents.OnGridElementChain(_gemSlotChain);
 
 			for(int i = 0; i < _count; i++) {

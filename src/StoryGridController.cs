@@ -23,7 +23,7 @@ public class StoryGridController : GridController {
 		int x = Mathf.FloorToInt(GameController.instance.currentLevel / 5);
 		// The shift interval drops by one every five levels and stays between 6 and 20. For
 		// example, level 23 with a base of 15 gives 15 - 4 = 11.
-		GameController.instance.shiftGridEvery = Mathf.Clamp(DB.CURRENT_FIRE_COUNT_TO_SHIFT_GRID - x, 6, 20);
+		GameController.instance.shiftGridEvery = Mathf.Clamp(DB.CURRENT_FIRE_COUNT_TO_SHIFT_GRID - x, DB.MIN_FIRE_COUNT_TO_SHIFT_GRID, DB.FIRE_COUNT_TO_SHIFT_GRID);
 	}
 
 	public override void ShiftDown() {
