@@ -155,7 +155,7 @@ public class GunController : MonoBehaviour
 			if(shootEndTime == 0f)
 				StartCoroutine(_ShootTimer());
 			else
-				shootEndTime = Time.time + 5f + aimTime;
+				shootEndTime = Time.time + DB.GUN_SHOOT_TIMER + aimTime;
 		}));
 			
 		// Every queued bullet moves one stepX forward and takes the scale of its new slot, 1 -
@@ -203,7 +203,7 @@ public class GunController : MonoBehaviour
 		
 		while(!GameController.instance.gameOver)
 		{
-			shootEndTime = Time.time + 5f + firstTime + aimTime;
+			shootEndTime = Time.time + DB.GUN_SHOOT_TIMER + firstTime + aimTime;
 			firstTime = 0;
 			
 			while(Time.time < shootEndTime && !GameController.instance.gameOver)
