@@ -37,7 +37,7 @@ public class Bullet : MonoBehaviour {
 		float r = Random.Range(0f, 100f);
 
 		// A Derpina has a 4% chance, plus upgrade[1] percentage points.
-		GameObject _gObj = r < (4 + UpgradesController.instance.upgrade[(int)kUpgradeID.Luck]) ? Instantiate(Data.instance.GetElementOfType(kGridElementID.Derpina)) as GameObject : Instantiate(Data.instance.GetRandomElementInRange(0, 6)) as GameObject;
+		GameObject _gObj = r < (DB.LUCK_DEFAULT_DERPINA_CHANCE + UpgradesController.instance.upgrade[(int)kUpgradeID.Luck]) ? Instantiate(Data.instance.GetElementOfType(kGridElementID.Derpina)) as GameObject : Instantiate(Data.instance.GetRandomElementInRange(0, 6)) as GameObject;
 
 		_gObj.transform.parent = transform;
 		_gObj.transform.localPosition = Vector3.zero;
@@ -79,7 +79,7 @@ public class Bullet : MonoBehaviour {
 							int _random = Random.Range(0, 100);
 							// If nothing chained, there is a 1% chance (plus upgrade[3]) of
 							// shattering the slot that was hit.
-							if(_random < (1 + UpgradesController.instance.upgrade[(int)kUpgradeID.ChanceOfShatter])) {
+							if(_random < (DB.DEFAULT_CHANCE_OF_SHATTER + UpgradesController.instance.upgrade[(int)kUpgradeID.ChanceOfShatter])) {
 								elementSlot.Deactivate(kGridElementDeactivateType.ShatterEffect);
 								GameEvents.OnRageEffect();
 							} else {
