@@ -53,7 +53,7 @@ public class GridController : MonoBehaviour {
 		// Fill height and the finish line scale with the screen modifier. For example, with
 		// fillHeight 5 and a modifier of 1.25, fillHeight becomes 4 and finishGameAt becomes 12 -
 		// (5 - 4) = 11.
-		fillHeight = Mathf.RoundToInt ((float)f / ResolutionIndependent.modifier);
+		fillHeight = Mathf.RoundToInt (f / ResolutionIndependent.modifier);
 		// finishGameAt indexes gSlots, so it must stay below gridHeight or the finish checks will
 		// index past the last row.
 		finishGameAt = DB.GAMEOVER_GRID_LINE - (f - fillHeight);
