@@ -9,7 +9,7 @@ public class AndroidVersion : MonoBehaviour {
       int indexOf = pos.IndexOf( "API-" );
       // Throws if "API-" is missing, because IndexOf then returns -1, or if fewer than two
       // characters follow.
-      version = int.Parse( pos.Substring( indexOf + 4, 2 ).ToString() );      //version number
+      version = int.Parse( pos.Substring( indexOf + 4, 2 ) );      //version number
 	}
    /// <summary>
    /// Stays 0 until Start runs, so full-screen ads gated on version 11 or above are skipped before
