@@ -85,22 +85,22 @@ public class GridSlot : MonoBehaviour {
 	public GridSlot SetupNewNeighbor(GridElement element, Vector2 point) {
 		GridSlot[] _emptyNeighbors = GridController.instance.GetEmptyNeighbors(v, h);
 
-		float _minX = float.MaxValue;
-		int _minXIndex = -1;
+		float _minDistance = float.MaxValue;
+		int _nearestIndex = -1;
 		int _count = _emptyNeighbors.Length;
 		for(int i = 0; i < _count; i++) {
 			float distance = Vector2.Distance(point, (Vector2)_emptyNeighbors[i].transform.position);
-			if(distance < _minX) {
-				_minX = distance;
-				_minXIndex = i;
+			if(distance < _minDistance) {
+				_minDistance = distance;
+				_nearestIndex = i;
 			}
 		}
 
-		if(_minXIndex != -1) {
-			element.transform.parent = _emptyNeighbors[_minXIndex].transform;
-			_emptyNeighbors[_minXIndex].ActivateWithElement(element);
+		if(_nearestIndex != -1) {
+			element.transform.parent = _emptyNeighbors[_nearestIndex].transform;
+			_emptyNeighbors[_nearestIndex].ActivateWithElement(element);
 
-			return _emptyNeighbors[_minXIndex];
+			return _emptyNeighbors[_nearestIndex];
 		}
 
 		return null;
