@@ -73,10 +73,10 @@ public class StoryGridController : GridController {
 
 		// The win stone only appears once enough rows exist. At level L it goes into row
 		// createdLines - L + 1, and only when that row index is not negative.
-		int foo = createdLines - GameController.instance.currentLevel + 1;
-		if(foo >= 0) {
-			int _random = Random.Range(0, gSlots[foo].Length);
-			gSlots[foo][_random].CreateWinStone();
+		int row = createdLines - GameController.instance.currentLevel + 1;
+		if(row >= 0) {
+			int _random = Random.Range(0, gSlots[row].Length);
+			gSlots[row][_random].CreateWinStone();
 			winStoneExist = true;
 		}
 	}
