@@ -24,7 +24,7 @@ public class AccountingSystem : MonoBehaviour {
 		
 		private float accountedValue = 0.0f;
 		
-		private string datamnagementSavePrefix = "DM_SUB_";
+		private string dataManagementSavePrefix = "DM_SUB_";
 		
 		/// <summary>
 		/// The key is prefix plus service ID, so two components with the same ID share one saved
@@ -32,13 +32,13 @@ public class AccountingSystem : MonoBehaviour {
 		/// </summary>
 		private void SaveData() {
 			
-			GameState.instance.SaveData(datamnagementSavePrefix + currentAccountingServiceID, accountedValue);
+			GameState.instance.SaveData(dataManagementSavePrefix + currentAccountingServiceID, accountedValue);
 			
 		}
 		
 		public void LoadData() {
 			
-			GameState.instance.LoadData(datamnagementSavePrefix + currentAccountingServiceID, out accountedValue, 0.0f);
+			GameState.instance.LoadData(dataManagementSavePrefix + currentAccountingServiceID, out accountedValue, 0.0f);
 			
 		}
 		
