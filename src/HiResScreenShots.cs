@@ -51,12 +51,12 @@ public class HiResScreenShots : MonoBehaviour {
 				Destroy(screenShot);
 				
                 // create new name
-				var name = Application.dataPath + "/../screenshots/" + capturePrefix + "_screen" + type.width.ToString () + "x" + type.height.ToString() + "_" + counter.ToString() + ".png";
+				var path = Application.dataPath + "/../screenshots/" + capturePrefix + "_screen" + type.width.ToString () + "x" + type.height.ToString() + "_" + counter.ToString() + ".png";
 				
 				// WriteAllBytes throws if the screenshots folder does not already exist.
-				File.WriteAllBytes(name, bytes);
+				File.WriteAllBytes(path, bytes);
 				
-				Debug.Log(string.Format("Took screenshot to: {0}", name));
+				Debug.Log(string.Format("Took screenshot to: {0}", path));
 
             }
 
