@@ -23,7 +23,7 @@ public class StoryGridController : GridController {
 		int x = Mathf.FloorToInt(GameController.instance.currentLevel / 5);
 		// The shift interval drops by one every five levels and stays between 6 and 20. For
 		// example, level 23 with a base of 15 gives 15 - 4 = 11.
-		GameController.instance.shiftGridEvery = Mathf.Clamp(DB.CURRENT_FIRE_COUNT_TO_SHIFT_GRID - x, 6, 20);
+		GameController.instance.shiftGridEvery = Mathf.Clamp(DB.CURRENT_FIRE_COUNT_TO_SHIFT_GRID - x, DB.MIN_FIRE_COUNT_TO_SHIFT_GRID, DB.FIRE_COUNT_TO_SHIFT_GRID);
 	}
 
 	public override void ShiftDown() {
@@ -73,10 +73,10 @@ public class StoryGridController : GridController {
 
 		// The win stone only appears once enough rows exist. At level L it goes into row
 		// createdLines - L + 1, and only when that row index is not negative.
-		int foo = createdLines - GameController.instance.currentLevel + 1;
-		if(foo >= 0) {
-			int _random = Random.Range(0, gSlots[foo].Length);
-			gSlots[foo][_random].CreateWinStone();
+		int row = createdLines - GameController.instance.currentLevel + 1;
+		if(row >= 0) {
+			int _random = Random.Range(0, gSlots[row].Length);
+			gSlots[row][_random].CreateWinStone();
 			winStoneExist = true;
 		}
 	}
