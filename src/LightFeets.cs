@@ -20,11 +20,11 @@ public class LightFeets : Power {
 		Reset();
 	}
 	
-	public override void OnDispell() {
-		Dispell();
+	public override void OnDispel() {
+		Dispel();
 	}
 	
-	private void Dispell() {
+	private void Dispel() {
 		this.isDispelled = true;
 		updateCoroutine.Kill();
 		localPowerController.aObject.stats[(int)kStat.StatMoveSpeed] -= speedBonus;

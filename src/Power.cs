@@ -20,7 +20,7 @@ public class Power : MonoBehaviour {
 		
 	}
 	
-	public virtual void OnDispell() {
+	public virtual void OnDispel() {
 		
 	}
 }

@@ -462,7 +462,7 @@ public class LevelTests : FrameworkTest
 		Run("wait 1");
 		SSGlobal.instance.AddPowerToTarget(Hero, kPowerID.PowerLightFeets);
 		Assert.Equal(speed + bonus, Hero.GetStat(kStat.StatMoveSpeed));
-		Hero.localPowerController.powers[(int)kPowerID.PowerLightFeets].OnDispell();
+		Hero.localPowerController.powers[(int)kPowerID.PowerLightFeets].OnDispel();
 		Assert.Equal(speed, Hero.GetStat(kStat.StatMoveSpeed));
 		Run("wait 6");
 		Assert.Equal(speed, Hero.GetStat(kStat.StatMoveSpeed));
