@@ -51,8 +51,6 @@ public class MenuManager : MonoBehaviour
 		switch(menuAnimation)
 		{
 		case kMenuAnimation.MenuAnimationNone :
-			Destroy(reference);
-			break;
 		case kMenuAnimation.MenuAnimationFade :
 			Destroy(reference);
 			break;
@@ -83,8 +81,6 @@ public class MenuManager : MonoBehaviour
 		switch(menuAnimation)
 		{
 		case kMenuAnimation.MenuAnimationNone :
-			newMenu = Instantiate(menu, Vector3.zero, Quaternion.identity) as GameObject;
-			break;
 		case kMenuAnimation.MenuAnimationFade :
 			newMenu = Instantiate(menu, Vector3.zero, Quaternion.identity) as GameObject;
 			break;
